@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so attaching it adds no behavior.
+/// </summary>
+public class CoinsAssets : MonoBehaviour
+{
+}
