@@ -149,6 +149,15 @@ public class ClickOnMe : MonoBehaviour
         }
         PlayerPrefs.SetInt("GoShop", 0);
 
+        // the day's first open counts one more day and shows its bonus
+        if (PlayerPrefs.GetString("bonusday") != System.DateTime.Today.ToString("yyyy-MM-dd"))
+        {
+            PlayerPrefs.SetString("bonusday", System.DateTime.Today.ToString("yyyy-MM-dd"));
+            PlayerPrefs.SetInt("daycount", PlayerPrefs.GetInt("daycount") + 1);
+            Today.SetActive(true);
+            GameObject.FindWithTag("ShowPlayerMgr").GetComponent<ShowPlayerManage>().SetPlayerVisible(false);
+        }
+
 		if (!PlayerPrefs.HasKey("DiscountBag"))
 		{
 			// show new tip on discount bag

@@ -1,0 +1,6 @@
+public enum PowerupCategory
+{
+    CONSUMABLE,
+    BOOST,
+    SUIT,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A suit the player owns.
+/// </summary>
+public class SkinData
+{
+    public int SkinID;
+}

@@ -1,0 +1,8 @@
+public enum TutorialName
+{
+    FirstShop,
+    FirstSkill,
+    FirstGun,
+    FirstAccessory,
+    FirstPowerUp,
+}
