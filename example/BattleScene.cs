@@ -123,6 +123,7 @@ public static class BattleScene
 		p._levelUP.GetComponent<ParticlMove>().moveSpeed = new Vector3(0, 1, 0);
 		p._reviveEffect = Asset("reviveEffect", typeof(MeshRenderer), typeof(UVAni), typeof(AutoDestroy));
 		p._skill53Effect = Asset("skill53Effect", typeof(MeshRenderer), typeof(UVAni));
+		p._reviveEffect.renderer.sharedMaterial = p._skill53Effect.renderer.sharedMaterial = new Material();
 		p._bullt = Bullet("laserBullet", 30, 0.6f);
 		p._skill12Effect = Projectile("skill12Effect", typeof(MoveThis));
 		p._skill13Effect = Projectile("skill13Effect", typeof(MoveThis), typeof(WaitForTime));

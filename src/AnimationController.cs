@@ -6,7 +6,8 @@ using UnityEngine;
 /// clips "hurt", "longblade_hurt" and "twohands_hurt" do; shooting and stun are shared. The action
 /// gives the rest of the name: STATE_ATTACK with ACTION_ATTACK_2 is "attack_2", its recovery
 /// (STATE_ATTACK_BACK) "attack_2_back", STATE_ATTACK_L_SKILL with ACTION_SKILL_1M
-/// "longblade_skill_1m"; idle, run, die and revive are named by the state.
+/// "longblade_skill_1m", STATE_SHOOT with ACTION_SHOOT_PREPARE "shoot_prepare"; idle, run, die,
+/// revive, stun and the gun's lowering are named by the state.
 /// </summary>
 public class AnimationController : MonoBehaviour
 {
@@ -18,40 +19,40 @@ public class AnimationController : MonoBehaviour
     public static string ClipName(PlayerLogicManager.LState state, PlayerLogicManager.LAction action)
     {
         string stateName = state.ToString().Substring(6);
-        string prefix = "";
-        if (stateName.EndsWith("_L") || stateName.Contains("_L_"))
-        {
-            prefix = "longblade_";
-        }
-        else if (stateName.EndsWith("_D") || stateName.Contains("_D_"))
-        {
-            prefix = "twohands_";
-        }
+        string prefix = stateName.Contains("_L") ? "longblade_" : stateName.Contains("_D") ? "twohands_" : "";
+        string family = stateName.Replace("_L", "").Replace("_D", "").ToLower();
         string actionName = action.ToString().Substring(7).ToLower();
-        switch (state)
+        switch (family)
         {
-            case PlayerLogicManager.LState.STATE_IDLE:
-            case PlayerLogicManager.LState.STATE_IDLE_L:
-            case PlayerLogicManager.LState.STATE_IDLE_D:
-                return prefix + "idle";
-            case PlayerLogicManager.LState.STATE_RUN:
-            case PlayerLogicManager.LState.STATE_RUN_L:
-            case PlayerLogicManager.LState.STATE_RUN_D:
-                return prefix + "run";
-            case PlayerLogicManager.LState.STATE_DIE:
-            case PlayerLogicManager.LState.STATE_DIE_L:
-            case PlayerLogicManager.LState.STATE_DIE_D:
-                return prefix + "die";
-            case PlayerLogicManager.LState.STATE_REVIVE:
-            case PlayerLogicManager.LState.STATE_REVIVE_L:
-            case PlayerLogicManager.LState.STATE_REVIVE_D:
-                return prefix + "revive";
-            case PlayerLogicManager.LState.STATE_ATTACK_BACK:
-            case PlayerLogicManager.LState.STATE_ATTACK_L_BACK:
-            case PlayerLogicManager.LState.STATE_ATTACK_D_BACK:
-                return prefix + actionName + "_back";
+            case "idle":
+            case "run":
+            case "die":
+            case "revive":
+            case "xuanyun":
+            case "shoot_back":
+                return prefix + family;
+            case "attack":
+            case "attack_back":
+                if (actionName.StartsWith("attack_"))
+                {
+                    return prefix + actionName + (family == "attack" ? "" : "_back");
+                }
+                break;
+            case "attack_skill":
+                if (actionName.StartsWith("skill_"))
+                {
+                    return prefix + actionName;
+                }
+                break;
+            case "shoot":
+                if (actionName.Contains("shoot_"))
+                {
+                    return prefix + actionName;
+                }
+                break;
         }
-        return prefix + actionName;
+        // An action of another state (the idle a skill starts from) names no clip of this state.
+        return prefix + family + "/" + actionName;
     }
 
     public void SetAni(PlayerLogicManager.LState state, PlayerLogicManager.LAction action)

@@ -532,6 +532,7 @@ public class ClickOnMe : MonoBehaviour
         {
             ShopInit.Instance.BuyStone(30);
         }
+        ReShowBar();
 
 
         GameObject.FindWithTag("ShowPlayerMgr").GetComponent<ShowPlayerManage>().SetPlayerVisible(true);

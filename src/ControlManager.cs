@@ -40,7 +40,16 @@ public class ControlManager : MonoBehaviour
     void Start()
     {
         PlayerLogicManager player = PlayerLogicManager.Instance();
-        player.ChangeState(player.HANDLONG ? PlayerLogicManager.LState.STATE_IDLE_L : player.HANDDOUBLE ? PlayerLogicManager.LState.STATE_IDLE_D : PlayerLogicManager.LState.STATE_IDLE, PlayerLogicManager.LAction.ACTION_IDLE);
+        PlayerLogicManager.LState idle = PlayerLogicManager.LState.STATE_IDLE;
+        if (player.HANDLONG)
+        {
+            idle = PlayerLogicManager.LState.STATE_IDLE_L;
+        }
+        else if (player.HANDDOUBLE)
+        {
+            idle = PlayerLogicManager.LState.STATE_IDLE_D;
+        }
+        player.ChangeState(idle, PlayerLogicManager.LAction.ACTION_IDLE);
     }
 
     void OnDestroy()
@@ -261,27 +270,30 @@ public class ControlManager : MonoBehaviour
 
     public void WhenFirstUseEnergyBar()
     {
-        ShowTipOnce("TipEnergyBar", "Energy is low: skills need energy, and it refills as you take hits.");
+        ShowTipOnce("TIP_ENERGY_LOW");
     }
 
     public void WhenFirstPlayerDieBefore()
     {
-        ShowTipOnce("TipLowHealth", "Health is low: get away from the enemies!");
+        ShowTipOnce("TIP_HEALTH_LOW");
     }
 
     public void WhenPlayerUpgrade2Level(int level)
     {
-        ShowTipOnce("TipLevel" + level, "Level " + level + "! Your health and energy are full again.");
+        ShowTipOnce("TIP_LEVEL_" + level);
     }
 
-    private void ShowTipOnce(string key, string text)
+    /// <summary>
+    /// Shows the tip's text (Language) unless it has been shown before in this save.
+    /// </summary>
+    private void ShowTipOnce(string key)
     {
         if (PlayerPrefs.GetInt(key) == 1)
         {
             return;
         }
         PlayerPrefs.SetInt(key, 1);
-        tipText.Text = text;
+        tipText.Text = Language.Get(key);
         tipText.gameObject.SetActive(true);
         _tipTimer = tipTime;
     }

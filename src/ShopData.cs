@@ -11,9 +11,9 @@ using UnityEngine;
 /// </summary>
 public class ShopData
 {
-    public const int MaxBars = 99;
+    private const int MaxBars = 99;
     public const int MaxSlots = 3;
-    public const int MaxSkillLevel = 5;
+    private const int MaxSkillLevel = 5;
     private const int StartCoin = 1000;
     private const int StartStone = 20;
 
@@ -549,7 +549,7 @@ public class ShopData
         }).ToList();
     }
 
-    public int GetSkillLevel(string skill)
+    private int GetSkillLevel(string skill)
     {
         string[] row = Row("skills", skill);
         return row == null ? 0 : GetInt("Skill" + skill, Int(row[2]));

@@ -11,16 +11,8 @@ public class ShopTests
 	/// <summary>A new game with the saved prefs given ("Key=1 Other=text"), then the shop opened and the commands run.</summary>
 	static string Shop(string prefs, params string[] commands)
 	{
-		TestHost.Run();
-		foreach (string[] kv in prefs.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=')))
-		{
-			int n;
-			if (int.TryParse(kv[1], out n))
-				PlayerPrefs.SetInt(kv[0], n);
-			else
-				PlayerPrefs.SetString(kv[0], kv[1]);
-		}
-		return TestHost.More(new[] { "scene shop" }.Concat(commands).ToArray());
+		return TestHost.Run(prefs.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(p => "pref " + p.Replace('=', ' '))
+			.Concat(new[] { "scene shop" }).Concat(commands).ToArray());
 	}
 
 	/// <summary>Runs the commands with the store answering paid.</summary>
@@ -80,6 +72,8 @@ public class ShopTests
 		Assert.Contains("MoneyItem(Clone)/LblDamageNum: ￥30.00", bank);
 		Assert.DoesNotContain("PowerUpList", bank);
 		Assert.Contains("Tab3Panel/Title: Skills", TestHost.More("tap TabList/Tab3", "show"));
+		Assert.Contains("Tab6Panel/BankList", TestHost.More("tap TabList/Tab6", "show"));
+		Assert.Contains("Tab3Panel/Title: Skills", TestHost.More("tap Panel1/BtnSkill", "show"));
 		Assert.Contains("Tab1Panel/Title: Game", TestHost.More("tap Panel1/BtnGame", "show"));
 		Assert.Contains(Weapon + "4/ItemName", TestHost.More("tap Panel1/BtnShop", "show"));
 	}
@@ -95,10 +89,10 @@ public class ShopTests
 		Assert.Contains("Tip/TipText: 金币数量不足，花费 1 元购买 1000 金币!", tip);
 		Assert.Contains("Tip/TryOn: NORMAL", tip);
 		TestHost.More("tap Tip/TryOn");
-		Assert.Equal("GUN_2", Find("SwordModel").GetComponent<ChangeWeapon>().Gun.name);
+		Assert.Equal("GUN_2", GameObject.Find("SwordModel").GetComponent<ChangeWeapon>().Gun.name);
 		TestHost.More("tap Tip/TipBuyNo");
-		Assert.Null(Find("Tip"));
-		Assert.Equal("GUN_1", Find("SwordModel").GetComponent<ChangeWeapon>().Gun.name);
+		Assert.Null(GameObject.Find("Tip"));
+		Assert.Equal("GUN_1", GameObject.Find("SwordModel").GetComponent<ChangeWeapon>().Gun.name);
 		string yes = TestHost.More("tap GunList/BtnContainer/2/BtnBuy", "tap Tip/TipBuyYes", "show");
 		Assert.Contains("[store] purchase packcoin_zero: unpaid", yes);
 		Assert.Contains("MoneyBar/Coin: 200", yes);
@@ -144,9 +138,9 @@ public class ShopTests
 		string shown = Shop("Coin=5000", "tap BuyTypeList/Guns", "tap GunList/BtnContainer/2/BtnBuy", "tap GunList/BtnContainer/2/BtnBuy", "show", "prefs");
 		Assert.Contains("GunInHand = 2", shown);
 		Assert.Contains("GunList/BtnContainer/2/Equipped: equipped", shown);
-		Assert.Equal("GUN_2", Find("SwordModel").GetComponent<ChangeWeapon>().Gun.name);
-		Assert.NotNull(Find("SwordModel/Player/PlayerGunLeftHand/GUN_2"));
-		Assert.NotNull(Find("DoubleModel/Player/PlayerGunHand/GUN_2"));
+		Assert.Equal("GUN_2", GameObject.Find("SwordModel").GetComponent<ChangeWeapon>().Gun.name);
+		Assert.NotNull(GameObject.Find("SwordModel/Player/PlayerGunLeftHand/GUN_2"));
+		Assert.NotNull(GameObject.Find("DoubleModel/Player/PlayerGunHand/GUN_2"));
 	}
 
 	[Fact]
@@ -169,7 +163,26 @@ public class ShopTests
 		Assert.Contains("SkinOnBody = 13", shown);
 		Assert.Contains("MoneyBar/Stone: 50", shown);
 		Assert.Contains("PowerUpList/BtnContainer/13/Equipped: equipped", shown);
-		Assert.Equal("13", Find("ShopUI").GetComponent<ShopInit>().Skin.mainTexture.name);
+		Assert.Equal("13", GameObject.Find("ShopUI").GetComponent<ShopInit>().Skin.mainTexture.name);
+	}
+
+	[Fact]
+	public void SharingTheGameGivesTheShareSuit()
+	{
+		string shown = Shop("", "tap BuyTypeList/PowerUps", "tap PowerUpList/BtnContainer/12/BtnBuy", "show", "prefs");
+		Assert.Contains("PowerUpList/BtnContainer/12/BtnBuy/LblBuy: Equip", shown);
+		Assert.Contains("MySkins = 12", shown);
+		Assert.Contains("MoneyBar/Stone: 20", shown);
+	}
+
+	[Fact]
+	public void ASuitTriedOnIsTakenOffWhenTheTipCloses()
+	{
+		Shop("MaxGate=2", "tap BuyTypeList/PowerUps", "tap PowerUpList/BtnContainer/13/BtnBuy", "tap Tip/TryOn");
+		Material skin = GameObject.Find("ShopUI").GetComponent<ShopInit>().Skin;
+		Assert.Equal("13", skin.mainTexture.name);
+		TestHost.More("tap Tip/TipBuyNo");
+		Assert.Equal("0", skin.mainTexture.name);
 	}
 
 	[Fact]
@@ -198,7 +211,7 @@ public class ShopTests
 		Assert.Contains("PlayerInfo/Hp: HP : 550", used);
 		Assert.Contains("BoostHP = 50", used);
 		Assert.Contains("PowerUpList/BtnContainer/4/BtnBuy/LblBuy: Buy", used);
-		Assert.Null(Find("PlusHP"));
+		Assert.Null(GameObject.Find("PlusHP"));
 		Assert.Contains("PlayerInfo/Hp: HP : 550", TestHost.More("scene shop", "show"));
 	}
 
@@ -211,17 +224,14 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void BuyingAndUpgradingSkillsChangesTheSkillsInHand()
+	public void BuyingAndUpgradingSkillsChangesTheSkillsTheBattleUses()
 	{
-		Shop("", "send ShopUI BuySkill SWORD_12", "send ShopUI UpgradeSkill SWORD_1", "send ShopUI UpgradeSkill SWORD_22");
-		var skills = ShopData.Instance.GetSkillListInHand();
-		Assert.Equal(new[] { "SWORD_1", "SWORD_12", "SWORD_2", "SWORD_22", "SWORD_23", "SWORD_3" }, skills.Select(s => s.Name));
-		Assert.Equal("SWORD_1 lv2 cost 30 cd 5 damage x2 +30", skills[0].ToString());
-		Assert.Equal(1, skills[1].Level);
-		Assert.Equal(25, skills[1].SkillDamageAdd);
-		Assert.Equal(0, skills[3].SkillDamage);
-		TestHost.More("tap " + Weapon + "2/BtnBuy");
-		Assert.Equal(new[] { "GLOVE_1", "GLOVE_2", "GLOVE_3" }, ShopData.Instance.GetSkillListInHand().Select(s => s.Name));
+		string sword = Shop("", "send ShopUI BuySkill SWORD_12", "send ShopUI UpgradeSkill SWORD_1", "send ShopUI UpgradeSkill SWORD_22", "scene battle", "inspect Player");
+		Assert.Contains("Skill1 = SWORD_1 lv2 cost 30 cd 5 damage x2 +30", sword);
+		Assert.Contains("Skill12 = SWORD_12 lv1 cost 0 cd 0 damage x3 +25", sword);
+		Assert.Contains("Skill42 = SWORD_22 lv0 cost 0 cd 0 damage x0 +0", sword);
+		string gloves = TestHost.More("scene shop", "tap " + Weapon + "2/BtnBuy", "send ShopUI UpgradeSkill GLOVE_2", "scene battle", "inspect Player");
+		Assert.Contains("Skill2 = GLOVE_2 lv2 cost 35 cd 7 damage x3 +35", gloves);
 	}
 
 	[Fact]
@@ -235,10 +245,10 @@ public class ShopTests
 		Assert.Contains("LblSound: Sound: Off", off);
 		Assert.Contains("Music = 0", off);
 		Assert.Contains("Sound = 0", off);
-		Assert.Null(Find("BackMusic"));
+		Assert.Null(GameObject.Find("BackMusic"));
 		string again = TestHost.More("scene shop", "show");
 		Assert.Contains("LblMusic: Music: Off", again);
-		Assert.Null(Find("BackMusic"));
+		Assert.Null(GameObject.Find("BackMusic"));
 		Assert.Contains("[sound] play SoundShopTap", TestHost.More("tap Panel1/BtnSound"));
 		Assert.Contains("LanguageList/English", TestHost.More("tap Panel1/BtnLanguage", "show"));
 	}
@@ -247,18 +257,18 @@ public class ShopTests
 	public void DailyBonusShowsOnTheDaysFirstOpenAndGivesItsReward()
 	{
 		Assert.Contains("Today/Text", Shop("", "show"));
-		Assert.Null(Find("SwordModel"));
+		Assert.Null(GameObject.Find("SwordModel"));
 		string taken = TestHost.More("tap Today/BtnYes", "show");
 		Assert.Contains("[umeng] event DailyBonus_1", taken);
 		Assert.Contains("MoneyBar/Coin: 1500", taken);
-		Assert.NotNull(Find("SwordModel"));
+		Assert.NotNull(GameObject.Find("SwordModel"));
 		Assert.DoesNotContain("Today/Text", TestHost.More("scene shop", "show"));
 	}
 
 	[Fact]
 	public void EachDayHasItsOwnReward()
 	{
-		Assert.Contains("LblHealthBar: 5", Shop("daycount=1 bonusday=2000-01-01", "tap Today/BtnYes", "scene shop", "show"));
+		Assert.Contains("LblHealthBar: 5", Shop("daycount=1 bonusday=2000-01-01", "tap Today/BtnYes", "show"));
 		Assert.Contains("MoneyBar/Stone: 50", Shop("daycount=9 bonusday=2000-01-01", "tap Today/BtnYes", "show"));
 	}
 
@@ -323,10 +333,10 @@ public class ShopTests
 	public void DraggingInsideTheModelAreaTurnsTheModel()
 	{
 		Shop("", "tap Today/BtnYes", "mouse 150 300 down", "frames 1", "mouse 150 300 hold", "frames 4", "mouse 150 300 up", "frames 3");
-		Assert.Equal(10f, Find("SwordModel").transform.localEulerAngles.y, 2);
+		Assert.Equal(10f, GameObject.Find("SwordModel").transform.localEulerAngles.y, 2);
 		TestHost.More("mouse 300 300 down", "frames 1", "mouse 300 300 hold", "frames 2", "mouse 300 300 up", "frames 1");
-		Assert.Equal(4f, Find("SwordModel").transform.localEulerAngles.y, 2);
+		Assert.Equal(4f, GameObject.Find("SwordModel").transform.localEulerAngles.y, 2);
 		TestHost.More("mouse 50 300 down", "frames 1", "mouse 50 300 hold", "frames 4");
-		Assert.Equal(4f, Find("SwordModel").transform.localEulerAngles.y, 2);
+		Assert.Equal(4f, GameObject.Find("SwordModel").transform.localEulerAngles.y, 2);
 	}
 }
