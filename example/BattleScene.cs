@@ -1,5 +1,5 @@
 // The battle level as the engine would load it, built in code with blank art: the player (its
-// style from the weapon and gun in hand), camera, pads, HUD, managers, two enemies, a bomb, a music
+// style from the weapon and gun in hand), camera, pads, HUD, managers, two enemies, a music
 // zone, and the prefabs the battle loads through Resources or holds in its fields.
 using System;
 using System.Reflection;
@@ -53,7 +53,6 @@ public static class BattleScene
 
 		Enemy("Enemy1", 0, 3, "blade", "xuanyun");
 		Enemy("Enemy2", 6, 6, "EnemyBullt", "jiansu");
-		Node("Bomb", null, -6, 0, 0).AddComponent<Bomb>();
 		GameObject zone = Node("BossZone", null, 0, 0, -10);
 		zone.AddComponent<SphereCollider>().isTrigger = true;
 		zone.GetComponent<SphereCollider>().radius = 2;

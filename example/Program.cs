@@ -94,10 +94,12 @@ public static class Commands
 			GameObject target = Find(a[1]);
 			if (a.Length < 4)
 				target.SendMessage(a[2]);
+			else if (a.Length > 4)
+				CallWithArguments(target, a[2], a.Skip(3).ToArray());
 			else if (int.TryParse(a[3], out number))
 				target.SendMessage(a[2], number);
 			else
-				target.SendMessage(a[2], string.Join(" ", a.Skip(3)));
+				target.SendMessage(a[2], a[3]);
 			break;
 		case "hit":
 			Find(a[1]).SendMessage("OnCollisionEnter", new Collision(Find(a[2])));
@@ -109,10 +111,10 @@ public static class Commands
 			Inspect(Find(a[1]));
 			break;
 		case "pref":
-			if (int.TryParse(a[2], out number))
+			if (int.TryParse(a[2], out number) && !a[2].StartsWith("\""))
 				PlayerPrefs.SetInt(a[1], number);
 			else
-				PlayerPrefs.SetString(a[1], a[2]);
+				PlayerPrefs.SetString(a[1], a[2].Trim('"'));
 			break;
 		case "prefs":
 			foreach (KeyValuePair<string, string> pref in EngineHost.Prefs)
@@ -151,6 +153,16 @@ public static class Commands
 		if (go == null)
 			throw new ArgumentException("no active object " + path);
 		return go;
+	}
+
+	/// <summary>A call with several arguments, as another script makes it (SendMessage takes one).</summary>
+	static void CallWithArguments(GameObject go, string method, string[] args)
+	{
+		foreach (Component c in go.GetComponents<Component>()) {
+			MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (m != null && m.GetParameters().Length == args.Length)
+				m.Invoke(c, m.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, System.Globalization.CultureInfo.InvariantCulture)).ToArray());
+		}
 	}
 
 	/// <summary>Presses, releases or taps the EZ GUI control on the object.</summary>

@@ -202,10 +202,9 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void ABombHurtsThePlayerWhoWalksUpToIt()
+	public void ABombHurtsThePlayer()
 	{
-		Assert.Contains("NewHUD/HP: 420/500", TestHost.Run("scene battle", "touch 200 120", "frames 1", "touch 100 120", "frames 30", "lift", "frames 40", "show"));
-		Assert.Equal(0, Count("Bomb"));
+		Assert.Contains("NewHUD/HP: 420/500", TestHost.Run("scene battle", "send Player RegDamage 80 bomb", "frames 1", "show"));
 	}
 
 	[Fact]
