@@ -145,11 +145,17 @@ public static class Commands
 			EngineHost.SetTouches();
 	}
 
+	/// <summary>The active object at PATH; PATH#N is the N-th of several with that path (items of a list).</summary>
 	static GameObject Find(string path)
 	{
-		GameObject go = GameObject.Find(path);
+		int hash = path.LastIndexOf('#'), n;
+		if (hash < 1 || !int.TryParse(path.Substring(hash + 1), out n))
+			n = 1;
+		else
+			path = path.Substring(0, hash);
+		GameObject go = n == 1 ? GameObject.Find(path) : null;
 		if (go == null)
-			go = EngineHost.SceneObjects.FirstOrDefault(o => o.activeInHierarchy && EngineHost.PathOf(o) == path || EngineHost.PathOf(o).EndsWith("/" + path));
+			go = EngineHost.SceneObjects.Where(o => o.activeInHierarchy && (EngineHost.PathOf(o) == path || EngineHost.PathOf(o).EndsWith("/" + path))).Skip(n - 1).FirstOrDefault();
 		if (go == null)
 			throw new ArgumentException("no active object " + path);
 		return go;

@@ -146,6 +146,7 @@ public static class ShopScene
 		pack.ItemPrice.gameObject.SetActive(false);
 		pack.ImgMoney.SetActive(false);
 		click.BuyCrystalItemPrefab = Item("BuyCrystalItem", "ClickBUY");
+		click.BuyCrystalItemPrefab.GetComponent<BuyItemEvent>().LblDamage.Text = "";
 
 		// The player's stats.
 		GameObject info = Obj("PlayerInfo", null);
@@ -215,7 +216,6 @@ public static class ShopScene
 	static ChangeWeapon Model(GameObject mgr, string name, string show, string weapon, bool twoHands, bool gunLeftHand, Material skin)
 	{
 		GameObject go = Obj(name, mgr);
-		go.transform.localPosition = new Vector3(0, 0, -1520f);
 		go.AddComponent<RotateMan>();
 		ChangeWeapon cw = go.AddComponent<ChangeWeapon>();
 		cw.ShowMessage = show;
@@ -234,6 +234,8 @@ public static class ShopScene
 		cw.DefaultGun = Obj("GUN_1", cw.PlayerGunHand, false);
 		if (gunLeftHand)
 			cw.PlayerGunLeftHand = Obj("PlayerGunLeftHand", cw.Player);
+		// Set aside (hidden from the camera) once its parts sit on it.
+		go.transform.localPosition = new Vector3(0, 0, -1520f);
 		return cw;
 	}
 

@@ -33,7 +33,8 @@ public class BuyItemEvent : MonoBehaviour
     private static readonly string[] BarMethods = { "BuyHealthBar", "BuyEnergyBar", "BuyPowerBar" };
 
     /// <summary>
-    /// 0: the item for sale (Buy button, not owned or equipped).
+    /// 0: the item for sale (Buy button, not owned or equipped); the crystal slot shows the slots
+    /// owned, or "Max" (sold out) when every slot is bought.
     /// </summary>
     public void Switch(int state)
     {
@@ -43,6 +44,15 @@ public class BuyItemEvent : MonoBehaviour
             btnBuy.gameObject.SetActive(true);
             eq.SetActive(false);
             own.SetActive(false);
+            if (accessoryType == (int)AccessoryType.Slot)
+            {
+                int slots = ShopData.Instance.GetAccessorySlotCount();
+                LblCount.Text = slots >= ShopData.MaxSlots ? "Max" : "Own:" + slots;
+                if (slots >= ShopData.MaxSlots)
+                {
+                    SetBtnText("BTN_SOLD_OUT");
+                }
+            }
         }
     }
 
@@ -136,21 +146,17 @@ public class BuyItemEvent : MonoBehaviour
     {
         ShopInit shop = ShopInit.Instance;
         shop.SoundShopTap.Play();
-        if (ShopData.Instance.GetAccessorySlotCount() >= ShopData.MaxSlots)
-        {
-            LblCount.Text = "Max";
-            MaxHide();
-            return;
-        }
-        if (Pay(shop))
+        if (ShopData.Instance.GetAccessorySlotCount() < ShopData.MaxSlots && Pay(shop))
         {
             shop.SoundBuy.Play();
-            LblCount.Text = "Own:" + shop.BuyOnceAccessorySlot();
+            shop.BuyOnceAccessorySlot();
+            Reload(2);
         }
     }
 
     /// <summary>
     /// Pays the price shown, in gems when the gem mark shows, else in coins; a price hidden is free.
+    /// Short of money, the tip offers to try the item on when it can be worn: a weapon, gun or suit.
     /// </summary>
     private bool Pay(ShopInit shop)
     {
@@ -159,7 +165,9 @@ public class BuyItemEvent : MonoBehaviour
             return true;
         }
         int price = int.Parse(ItemPrice.Text);
-        return ImgStone.activeSelf ? shop.ConsumeStone(price, this) : shop.ConsumeCoin(price, this);
+        int tab = PlayerPrefs.GetInt("SelectedTab");
+        BuyItemEvent tryOn = tab < 2 || tab == 3 && powerupType == (int)PowerupCategory.SUIT ? this : null;
+        return ImgStone.activeSelf ? shop.ConsumeStone(price, tryOn) : shop.ConsumeCoin(price, tryOn);
     }
 
     private void Equip(ShopInit shop, int tab)

@@ -330,6 +330,7 @@ public class ClickOnMe : MonoBehaviour
     public void TipBuyYes()
     {
         ShopInit.Instance.HideTryTip();
+        tryOnButton.SetActive(false);
         Tip.gameObject.SetActive(false);
 
         Debug.Log("CurrentPurchaseItem: " + currentPurchaseItem);

@@ -151,9 +151,32 @@ public class ShopTests
 		Assert.Contains("CrystalsOn = 2", one);
 		Assert.Contains("CrystalList/BtnContainer/2/Equipped: equipped", one);
 		Assert.Contains("CrystalList/BtnContainer/1/BtnBuy/LblBuy: Equip", one);
-		string two = TestHost.More("tap CrystalList/BtnContainer/6/BtnBuy", "tap CrystalList/BtnContainer/1/BtnBuy", "prefs");
+		string two = TestHost.More("tap CrystalList/BtnContainer/6/BtnBuy", "tap CrystalList/BtnContainer/1/BtnBuy", "show", "prefs");
 		Assert.Contains("Slots = 2", two);
 		Assert.Contains("CrystalsOn = 2,1", two);
+		Assert.Contains("CrystalList/BtnContainer/6/LblCount: Own:2", two);
+	}
+
+	[Fact]
+	public void TheSlotIsSoldOutOnceEverySlotIsBought()
+	{
+		string shown = Shop("Slots=3", "tap BuyTypeList/Crystal", "tap CrystalList/BtnContainer/6/BtnBuy", "show");
+		Assert.Contains("CrystalList/BtnContainer/6/BtnBuy/LblBuy: Sold out", shown);
+		Assert.Contains("CrystalList/BtnContainer/6/LblCount: Max", shown);
+		Assert.DoesNotContain("CrystalList/BtnContainer/6/ItemPrice", shown);
+		Assert.Contains("MoneyBar/Stone: 20", shown);
+	}
+
+	[Fact]
+	public void TryOnIsOfferedOnlyForWhatCanBeWorn()
+	{
+		string crystal = Shop("Coin=500", "tap BuyTypeList/Crystal", "tap CrystalList/BtnContainer/3/BtnBuy", "show");
+		Assert.Contains("Tip/TipText", crystal);
+		Assert.DoesNotContain("Tip/TryOn", crystal);
+		string bar = TestHost.More("tap Tip/TipBuyNo", "tap BuyTypeList/Guns", "tap GunList/BtnContainer/2/BtnBuy", "tap Tip/TipBuyYes",
+			"pref Stone 0", "tap Panel1/BtnPowerBar", "show");
+		Assert.Contains("Tip/TipText", bar);
+		Assert.DoesNotContain("Tip/TryOn", bar);
 	}
 
 	[Fact]
@@ -299,8 +322,8 @@ public class ShopTests
 	[Fact]
 	public void BankPacksAskTheStoreAndCreditOnlyWhenPaid()
 	{
-		string unpaid = Shop("", "tap Panel1/BtnBank", "tap MoneyItem(Clone)/BtnBuy", "show");
-		Assert.Contains("[store] purchase packcoin_zero: unpaid", unpaid);
+		string unpaid = Shop("", "tap Panel1/BtnBank", "tap MoneyItem(Clone)/BtnBuy#8", "show");
+		Assert.Contains("[store] purchase packgem_one: unpaid", unpaid);
 		Assert.Contains("MoneyBar/Coin: 1000", unpaid);
 		Assert.Contains("MoneyBar/Coin: 2000", Paid(() => TestHost.More("tap MoneyItem(Clone)/BtnBuy", "show")));
 	}
