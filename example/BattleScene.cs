@@ -24,6 +24,7 @@ public static class BattleScene
 		sound._backgroundMusicList = new BackgroundMusicList { BackgroundMusicLabel = music, BackgroundMusic = Clips(120f, music) };
 		CameraManager fader = Node("CameraManager", null).AddComponent<CameraManager>();
 		fader._fadeTarget = Node("Fade", camera, 0, 0, 1).AddComponent<MeshRenderer>();
+		fader._fadeTarget.gameObject.SetActive(false);
 
 		PlayerLogicManager player = BuildPlayer(style, gunType, gunName);
 		camera.transform.parent.parent.gameObject.AddComponent<FollowTransform>().target = player.transform;

@@ -7,7 +7,8 @@ using UnityEngine;
 /// gives the rest of the name: STATE_ATTACK with ACTION_ATTACK_2 is "attack_2", its recovery
 /// (STATE_ATTACK_BACK) "attack_2_back", STATE_ATTACK_L_SKILL with ACTION_SKILL_1M
 /// "longblade_skill_1m", STATE_SHOOT with ACTION_SHOOT_PREPARE "shoot_prepare"; idle, run, die,
-/// revive, stun and the gun's lowering are named by the state.
+/// revive, stun and the gun's lowering are named by the state. ChangeState's NEXT actions and an
+/// action of another state name no clip.
 /// </summary>
 public class AnimationController : MonoBehaviour
 {
@@ -18,6 +19,11 @@ public class AnimationController : MonoBehaviour
 
     public static string ClipName(PlayerLogicManager.LState state, PlayerLogicManager.LAction action)
     {
+        // "Go on from the current step" (ChangeState's NEXT actions) names no clip.
+        if (action == PlayerLogicManager.LAction.ACTION_ATTACK_NEXT || action == PlayerLogicManager.LAction.ACTION_SHOOT_NEXT)
+        {
+            return null;
+        }
         string stateName = state.ToString().Substring(6);
         string prefix = stateName.Contains("_L") ? "longblade_" : stateName.Contains("_D") ? "twohands_" : "";
         string family = stateName.Replace("_L", "").Replace("_D", "").ToLower();
@@ -52,17 +58,26 @@ public class AnimationController : MonoBehaviour
                 break;
         }
         // An action of another state (the idle a skill starts from) names no clip of this state.
-        return prefix + family + "/" + actionName;
+        return null;
     }
 
+    /// <summary>
+    /// Plays the clip of the state and action; no clip plays nothing, and a clip already playing
+    /// goes on without rewinding (as the engine's Animation.Play does).
+    /// </summary>
     public void SetAni(PlayerLogicManager.LState state, PlayerLogicManager.LAction action)
     {
-        animationTarget.Play(ClipName(state, action));
+        string clip = ClipName(state, action);
+        if (clip != null && !animationTarget.IsPlaying(clip))
+        {
+            animationTarget.Play(clip);
+        }
     }
 
     public bool AniIsPlaying(PlayerLogicManager.LState state, PlayerLogicManager.LAction action)
     {
-        return animationTarget.IsPlaying(ClipName(state, action));
+        string clip = ClipName(state, action);
+        return clip != null && animationTarget.IsPlaying(clip);
     }
 
     /// <summary>

@@ -6,8 +6,9 @@ using UnityEngine;
 /// the button is disabled and the player's timer set to the skill's CD (slot 2 is Skill4 for the
 /// sword and Skill2 otherwise, slot 3 is Skill5). Skill 1 of the sword and the long blade is a
 /// charge: the press starts it, and once it runs (isInCharge) the press flag is dropped while the
-/// button is held; the release raises the flag again, so the player fires the level reached. The
-/// gun button shoots while held. The When* hooks show their tip the first time only.
+/// button is held; the release raises the flag again, so the player fires the level reached (a
+/// release before the charge could start, a quick tap, leaves the flag up: the first level
+/// fires). The gun button shoots while held. The When* hooks show their tip the first time only.
 /// </summary>
 public class ControlManager : MonoBehaviour
 {
@@ -154,7 +155,8 @@ public class ControlManager : MonoBehaviour
     {
         if (ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS)
         {
-            PlayerLogicManager.Instance()._canShoot = true;
+            // A dead player does not shoot (the death state drops the held button too).
+            PlayerLogicManager.Instance()._canShoot = PlayerLogicManager.Instance().HitPoint > 0;
         }
         else if (ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE || ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE_OFF)
         {
@@ -193,7 +195,7 @@ public class ControlManager : MonoBehaviour
         else if (_chargeHeld && (ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE || ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE_OFF))
         {
             _chargeHeld = false;
-            SetChargePress(isInCharge);
+            SetChargePress(isInCharge || PlayerLogicManager.Instance()._canAttack);
         }
     }
 

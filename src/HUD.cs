@@ -33,8 +33,13 @@ public class HUD : MonoBehaviour
         LateUpdate();
     }
 
+    /// <summary>
+    /// The player levels up once per addition, so the experience kept may pass the next level's
+    /// need until the next pick-up: the bar then shows full.
+    /// </summary>
     public void changeExpValue(float fraction)
     {
+        fraction = Mathf.Clamp01(fraction);
         _expBarUp.width = fraction * barWidth;
         ExpText.Text = Mathf.FloorToInt(fraction * 100) + "%";
     }

@@ -210,6 +210,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
     /// </summary>
     private float LowerSPXishu = 1f;
     private float timePoint = 1f;
+    private float energyTimePoint = 1f;
     /// <summary>
     /// Local positions under the Control object for the attack pad, the three skill slots and the
     /// gun button. skill2Pos holds Skill4 for the sword and Skill2 for the other styles; skill3Pos
@@ -1275,6 +1276,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
             // states release these locks through Revive.
             case LState.STATE_DIE:
                 SHOOTING = false;
+                _canShoot = false; // mended: a held gun button sent the dead player back to STATE_SHOOT
                 ResetGunSpeed();
                 ControlManager.Instance().isInCharge = false;
                 if (skill1_1PEffect)
@@ -1297,6 +1299,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
             // There is no charge cleanup here; Update runs no charge monitor for the double style.
             case LState.STATE_DIE_D:
                 SHOOTING = false;
+                _canShoot = false; // mended: a held gun button sent the dead player back to STATE_SHOOT
                 ResetGunSpeed();
                 animationController.SetAni(state, action);
                 _canMove = false;
@@ -1309,6 +1312,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
                 break;
             case LState.STATE_DIE_L:
                 SHOOTING = false;
+                _canShoot = false; // mended: a held gun button sent the dead player back to STATE_SHOOT
                 ResetGunSpeed();
                 ControlManager.Instance().isInCharge = false;
                 if (skill1_1PEffect)
@@ -1811,9 +1815,8 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
         //如果装备了回血水晶
         if (hasRecoveryHealthcrystal && _hitPoint > 0)
         {
-            // Both crystal blocks count down the same timePoint. With both equipped it drops twice
-            // per frame, and each 1 s tick goes to whichever block takes it below zero. Health
-            // regeneration pauses at 0 HP; energy regeneration does not.
+            // Mended: both blocks counted down timePoint, so with both crystals one never ticked;
+            // energy now has energyTimePoint. Health regeneration pauses at 0 HP; energy does not.
             timePoint -= Time.deltaTime;
             if (timePoint < 0)
             {
@@ -1824,11 +1827,11 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
         //如果装备了回能量水晶
         if (hasRecoveryEnergycrystal)
         {
-            timePoint -= Time.deltaTime;
-            if (timePoint < 0)
+            energyTimePoint -= Time.deltaTime;
+            if (energyTimePoint < 0)
             {
                 EnergyPoint += RecoveryEnergyNum;
-                timePoint = 1;
+                energyTimePoint = 1;
             }
         }
         if (FullScreenEffect)
@@ -3052,6 +3055,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
     public void StopAttack( string param )
     {
         _isInAttacking = false;
+        _weapon.Damage = PlayerDamage; // mended: a skill's damage (0 for an unlearned chain step) stayed on the blade for the combo
         _weapon.WeaponLayer = 12;
         if (_weapon2)
         {

@@ -116,6 +116,8 @@ public class BattleTests
 		Assert.Equal("STATE_ATTACK_SKILL ACTION_SKILL_42", State());
 		Assert.Contains("Control/skillpad41(Clone): DISABLED", TestHost.More("frames 200", "show"));
 		Assert.Contains("Control/skillpad41(Clone): NORMAL", TestHost.More("frames 40", "show"));
+		TestHost.More("send Player StartAttack aa", "hit Enemy1 Player/handR/blade");
+		Assert.Equal("150", Field("Enemy1", "HitPoint"));
 	}
 
 	[Fact]
@@ -130,6 +132,8 @@ public class BattleTests
 		Assert.Contains("Control/skillpad11(Clone): DISABLED", TestHost.More("show"));
 		TestHost.Run("scene battle", "press skillpad11(Clone)", "frames 100", "release skillpad11(Clone)", "frames 1");
 		Assert.Equal("STATE_ATTACK_SKILL ACTION_SKILL_1_2N", State());
+		TestHost.Run("scene battle", "tap skillpad11(Clone)", "frames 32");
+		Assert.Equal("STATE_ATTACK_SKILL ACTION_SKILL_1_1N1", State());
 	}
 
 	[Fact]
@@ -161,6 +165,7 @@ public class BattleTests
 	{
 		TestHost.Run("pref MyGuns 1,3", "pref GunInHand 3", "scene battle", "press skillpad31(Clone)", "frames 30",
 			"send Player StartSkill fire", "frames 3", "send Player StartSkill fire");
+		Assert.Equal("STATE_SHOOT ACTION_SHOOT_START", State());
 		Assert.Equal(2, Count("bullet(Clone)"));
 		Assert.Contains("[sound] play _gunDamageClip", TestHost.More("hit Enemy2 bullet(Clone)/hit"));
 		Assert.Equal("280", Field("Enemy2", "HitPoint"));
@@ -229,6 +234,16 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void TheLifeAndEnergyCrystalsTogetherBothRecover()
+	{
+		WithCrystal("1,2");
+		Assert.Contains("NewHUD/HP: 400/500", TestHost.More("send Player RegDamage 100 bomb", "tap skillpad41(Clone)", "show"));
+		string s = TestHost.More("frames 65", "show");
+		Assert.Contains("NewHUD/HP: 404/500", s);
+		Assert.Contains("NewHUD/Energy: 70/100", s);
+	}
+
+	[Fact]
 	public void DeathShowsTheLosingScreenOnceAndReviveRestoresAndHitsAround()
 	{
 		TestHost.Run(new[] { "scene battle", "tap skillpad41(Clone)" }.Concat(Repeat("hit Player Enemy2/EnemyBullt", 13)).Append("frames 1").ToArray());
@@ -247,6 +262,15 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void DyingWithTheGunButtonHeldStillDies()
+	{
+		TestHost.Run("scene battle", "press skillpad31(Clone)", "frames 20", "send Player RegDamage 600 bomb", "frames 2");
+		Assert.Equal("STATE_DIE ACTION_DIE", State());
+		TestHost.More("release skillpad31(Clone)", "press skillpad31(Clone)", "frames 1");
+		Assert.Equal("STATE_DIE ACTION_DIE", State());
+	}
+
+	[Fact]
 	public void PickUpsFillTheExpBarLevelUpAndBankCoins()
 	{
 		string s = TestHost.Run("scene battle", "send Player UsePropertyExp 60", "send Player UsePropertyExp 70", "send Player UsePropertyMoney 150", "show", "prefs");
@@ -258,7 +282,9 @@ public class BattleTests
 	[Fact]
 	public void ExpPastTwoLevelsRisesOneLevelPerAddition()
 	{
-		Assert.Contains("NewHUD/Level: 2", TestHost.Run("scene battle", "send Player UsePropertyExp 350", "show"));
+		string full = TestHost.Run("scene battle", "send Player UsePropertyExp 350", "show");
+		Assert.Contains("NewHUD/Level: 2", full);
+		Assert.Contains("NewHUD/Exp: 100%", full);
 		Assert.Equal("250", Field("Player", "_expPoint"));
 		string s = TestHost.More("send Player UsePropertyExp 0", "show");
 		Assert.Contains("NewHUD/Level: 3", s);
