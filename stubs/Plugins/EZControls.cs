@@ -14,10 +14,10 @@ public class SpriteText : MonoBehaviour
 	public string Text { get { return text; } set { text = value ?? ""; } }
 }
 
-/// <summary>A plain sprite drawn at width x height (a bar shrinks by its width).</summary>
+/// <summary>A plain sprite (a bar shrinks by its width).</summary>
 public class SimpleSprite : MonoBehaviour
 {
-	public float width, height;
+	public float width;
 }
 
 /// <summary>A push button.</summary>
@@ -43,7 +43,6 @@ public class UIPanelTab : UIInputControl
 {
 	public GameObject panel;
 	bool isOn;
-	int look;
 
 	public bool Value {
 		get { return isOn; }
@@ -61,9 +60,6 @@ public class UIPanelTab : UIInputControl
 		}
 	}
 
-	/// <summary>The look the tab was last given: 0 selected, 1 not selected.</summary>
-	public int State { get { return look; } }
-
 	/// <summary>Shows the panel of a tab that is already selected.</summary>
 	public void Start()
 	{
@@ -71,9 +67,9 @@ public class UIPanelTab : UIInputControl
 			Value = true;
 	}
 
+	/// <summary>Gives the tab the look of a state (0 selected, 1 not); nothing is drawn.</summary>
 	public void SetState(int s)
 	{
-		look = s;
 	}
 
 	protected override void OnInput(POINTER_INFO.INPUT_EVENT evt)
@@ -92,11 +88,6 @@ public class UIPanelManager : MonoBehaviour
 		for (int i = 0; i < transform.childCount; i++)
 			transform.GetChild(i).gameObject.SetActive(false);
 	}
-}
-
-/// <summary>The root of one item of a scroll list.</summary>
-public class UIListItemContainer : MonoBehaviour
-{
 }
 
 /// <summary>A scrolling list: the items added become its children.</summary>

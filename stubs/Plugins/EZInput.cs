@@ -11,7 +11,7 @@ public delegate void EZInputDelegate(ref POINTER_INFO ptr);
 /// <summary>One pointer event as a control hands it to its input delegates.</summary>
 public struct POINTER_INFO
 {
-	public enum INPUT_EVENT { NO_CHANGE, PRESS, RELEASE, TAP, MOVE, MOVE_OFF, RELEASE_OFF, DRAG }
+	public enum INPUT_EVENT { NO_CHANGE, PRESS, RELEASE, TAP, RELEASE_OFF }
 
 	public INPUT_EVENT evt;
 	public UIInputControl targetObj;
@@ -51,7 +51,7 @@ public class UIManager : MonoBehaviour
 /// </summary>
 public class UIInputControl : MonoBehaviour
 {
-	public enum CONTROL_STATE { NORMAL, OVER, ACTIVE, DISABLED }
+	public enum CONTROL_STATE { NORMAL, DISABLED }
 
 	public MonoBehaviour scriptWithMethodToInvoke;
 	public string methodToInvoke = "";
@@ -63,8 +63,6 @@ public class UIInputControl : MonoBehaviour
 
 	public object Data { get { return data; } set { data = value; } }
 	public CONTROL_STATE controlState { get { return state; } }
-	/// <summary>True between Press and Release.</summary>
-	public bool IsHeld { get { return held; } }
 
 	public void SetControlState(CONTROL_STATE s)
 	{

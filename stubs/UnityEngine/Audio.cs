@@ -5,11 +5,9 @@ namespace UnityEngine
 {
 	public sealed class AudioClip : Object
 	{
-		float _length;
-		public AudioClip() { }
-		public AudioClip(string name, float length) { this.name = name; _length = length; }
+		readonly float _length;
 		// Length in seconds; a clip without one plays for 1 s.
-		public float length { get { return _length; } set { _length = value; } }
+		public AudioClip(string name, float length) { this.name = name; _length = length; }
 		internal float PlayTime { get { return _length > 0 ? _length : 1f; } }
 	}
 
@@ -17,13 +15,13 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public bool loop, mute;
+		public bool loop;
 		public bool playOnAwake = true;
 		public int priority = 128;
-		[NoClone] internal double remaining, oneShotRemaining;
-		[NoClone] internal bool playing;
+		[NoClone] double remaining;
+		[NoClone] bool playing;
 
-		public bool isPlaying { get { return playing || oneShotRemaining > 0; } }
+		public bool isPlaying { get { return playing; } }
 
 		string SoundName(AudioClip c) { return c != null ? c.name : gameObject.name; }
 
@@ -43,20 +41,11 @@ namespace UnityEngine
 		}
 		public void Stop()
 		{
-			bool was = isPlaying;
+			bool was = playing;
 			playing = false;
-			oneShotRemaining = 0;
 			if (was) Console.WriteLine("[sound] stop " + SoundName(clip));
 		}
-		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
-		public void PlayOneShot(AudioClip c, float volumeScale)
-		{
-			if (Disabled()) return;
-			oneShotRemaining = Math.Max(oneShotRemaining, c != null ? c.PlayTime : 1f);
-			Console.WriteLine("[sound] play " + SoundName(c));
-		}
-		public static void PlayClipAtPoint(AudioClip c, Vector3 position) { PlayClipAtPoint(c, position, 1f); }
-		public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume)
+		public static void PlayClipAtPoint(AudioClip c, Vector3 position)
 		{
 			Console.WriteLine("[sound] play " + (c != null ? c.name : "One shot audio"));
 		}
@@ -72,7 +61,6 @@ namespace UnityEngine
 		internal void Tick(float dt)
 		{
 			if (playing && !loop && (remaining -= dt) <= 0) playing = false;
-			if (oneShotRemaining > 0) oneShotRemaining -= dt;
 		}
 	}
 }

@@ -16,25 +16,12 @@ namespace UnityEngine
 		public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; else base.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(string type) { return go.GetComponent(type); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-		public Component[] GetComponents(Type type) { return go.GetComponents(type); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-		public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return go.GetComponentsInChildren(type, includeInactive); }
-		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
 
-		public void SendMessage(string methodName) { go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-
-		public Renderer renderer { get { return go.renderer; } }
 		public Animation animation { get { return go.animation; } }
-		public AudioSource audio { get { return go.audio; } }
+		public AudioSource audio { get { return go.GetComponent<AudioSource>(); } }
 
 		// Engine hooks: after Instantiate copied the fields; when first active in the scene; when an
 		// awoken Behaviour becomes enabled and active, or stops being so.
@@ -69,19 +56,13 @@ namespace UnityEngine
 		}
 		internal override void EngineEnable(bool on) { Scene.CallMessage(this, on ? "OnEnable" : "OnDisable", null); }
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Scene.StartCoroutine(this, routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(IEnumerator routine) { return Scene.StartCoroutine(this, routine); }
+		public Coroutine StartCoroutine(string methodName)
 		{
-			var m = Scene.FindMethod(GetType(), methodName, value);
-			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			var e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null);
-			return Scene.StartCoroutine(this, e, methodName);
+			var m = Scene.FindMethod(GetType(), methodName, null);
+			if (m == null || m.GetParameters().Length > 0) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+			return Scene.StartCoroutine(this, (IEnumerator)m.Invoke(this, null));
 		}
-		public void StopCoroutine(string methodName) { Scene.StopCoroutines(this, methodName); }
-		public void StopAllCoroutines() { Scene.StopCoroutines(this, null); }
-
-
 	}
 
 	public class YieldInstruction { }
@@ -89,7 +70,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal string methodName;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal double resumeAt;
 		internal int yieldedFrame;
@@ -104,22 +84,17 @@ namespace UnityEngine
 	}
 
 
-	// Reads a local file (path or file:// url) at once.
-	public sealed class WWW : IDisposable
+	// Reads a local file (path or file:// url) at once; bytes stay null when it can't be read.
+	public sealed class WWW
 	{
-		public readonly string url;
 		public byte[] bytes { get; private set; }
-		public string error { get; private set; }
-		public bool isDone { get { return true; } }
-		public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
 
 		public WWW(string url)
 		{
-			this.url = url;
 			string path = url.StartsWith("file://") ? url.Substring(7) : url;
 			try { bytes = File.ReadAllBytes(path); }
-			catch (Exception e) { error = e.Message; }
+			catch (IOException) { }
+			catch (UnauthorizedAccessException) { }
 		}
-		public void Dispose() { }
 	}
 }

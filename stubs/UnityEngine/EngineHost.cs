@@ -66,7 +66,7 @@ namespace UnityEngine
 			var list = (Touch[])touches.Clone();
 			for (int i = 0; i < list.Length; i++)
 				foreach (var p in Input.touchList)
-					if (p.fingerId == list[i].fingerId && list[i].deltaPosition == Vector2.zero)
+					if (p.fingerId == list[i].fingerId && list[i].deltaPosition.sqrMagnitude == 0)
 						list[i].deltaPosition = list[i].position - p.position;
 			Input.touchList = list;
 		}
@@ -147,7 +147,7 @@ namespace UnityEngine
 				else if (c.awoken)
 				{
 					if (c is Behaviour b && b.enabled) c.EngineEnable(false);
-					if (c is MonoBehaviour mb) StopCoroutines(mb, null);
+					if (c is MonoBehaviour mb) StopCoroutines(mb);
 				}
 			}
 			foreach (Transform t in go.transform)
@@ -170,7 +170,7 @@ namespace UnityEngine
 					if (m == null) continue;
 					object r = null;
 					Safe(() => r = m.Invoke(mb, null));
-					if (r is IEnumerator e) StartCoroutine(mb, e, "Start");
+					if (r is IEnumerator e) StartCoroutine(mb, e);
 				}
 			}
 		}
@@ -240,7 +240,7 @@ namespace UnityEngine
 			{
 				if (active && mb.enabled) CallMessage(mb, "OnDisable", null);
 				CallMessage(mb, "OnDestroy", null);
-				StopCoroutines(mb, null);
+				StopCoroutines(mb);
 			}
 			c.destroyed = true;
 		}
@@ -282,7 +282,7 @@ namespace UnityEngine
 			if (m == null) return false;
 			object r = null;
 			Safe(() => r = m.Invoke(mb, m.GetParameters().Length == 1 ? new[] { value } : null));
-			if (r is IEnumerator e && mb.go.activeInHierarchy) StartCoroutine(mb, e, name);
+			if (r is IEnumerator e && mb.go.activeInHierarchy) StartCoroutine(mb, e);
 			return true;
 		}
 
@@ -294,7 +294,7 @@ namespace UnityEngine
 		}
 
 		// ---- coroutines ----
-		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string name)
+		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (!mb.go.activeInHierarchy)
@@ -302,7 +302,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
 				return null;
 			}
-			var co = new Coroutine { owner = mb, methodName = name };
+			var co = new Coroutine { owner = mb };
 			co.stack.Push(routine);
 			coroutines.Add(co);
 			Advance(co);
@@ -342,10 +342,10 @@ namespace UnityEngine
 				if (w.waitFor == co && !w.done && w.owner && w.owner.go.activeInHierarchy) Advance(w);
 		}
 
-		internal static void StopCoroutines(MonoBehaviour mb, string name)
+		internal static void StopCoroutines(MonoBehaviour mb)
 		{
 			foreach (var co in coroutines)
-				if (co.owner == (object)mb && (name == null || co.methodName == name)) co.done = true;
+				if (co.owner == (object)mb) co.done = true;
 		}
 	}
 }

@@ -9,13 +9,12 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelfField = true;
-		internal bool isAsset, dontDestroy;
+		internal bool isAsset;
 		readonly Transform _transform;
 
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
@@ -79,13 +78,7 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(string type)
-		{
-			foreach (var c in components) if (!c.destroyed && c.GetType().Name == type) return c;
-			return null;
-		}
 		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray(); }
-		public Component[] GetComponents(Type type) { return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray(); }
 
 		internal void Collect(Type type, bool includeInactive, List<Component> into, bool firstOnly)
 		{
@@ -115,34 +108,22 @@ namespace UnityEngine
 		{
 			return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
 		}
-		public T GetComponentInParent<T>()
-		{
-			for (var t = _transform; t != null; t = t.parent)
-				if (t.gameObject.activeInHierarchy)
-				{
-					var c = t.gameObject.GetComponent(typeof(T));
-					if (c != null) return (T)(object)c;
-				}
-			return default(T);
-		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		public void SendMessage(string methodName) { SendMessage(methodName, null, true); }
+		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, true); }
+		internal void SendMessage(string methodName, object value, bool requireReceiver)
 		{
 			bool received = false;
 			if (activeInHierarchy)
 				foreach (var c in components.ToArray())
 					if (c is MonoBehaviour mb && !c.destroyed && Scene.CallMessage(mb, methodName, value)) received = true;
-			if (!received && options == SendMessageOptions.RequireReceiver)
+			if (!received && requireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
 		// Unity 4 shortcuts
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
 		public static GameObject Find(string name) { return Scene.Find(name); }
 		public static GameObject FindWithTag(string tag)

@@ -41,12 +41,11 @@ namespace UnityEngine
 			if (IsNull(obj)) return;
 			Scene.pendingDestroy.Add(new KeyValuePair<Object, double>(obj, Scene.time + t));
 		}
-		public static void DontDestroyOnLoad(Object target) { if (target is Component c) target = c.gameObject; if (target is GameObject g) g.dontDestroy = true; }
+		// LoadLevel only tells the host (EngineHost.LevelLoaded) and unloads nothing, so every object already stays.
+		public static void DontDestroyOnLoad(Object target) { }
 
 		internal Object ShallowCopy() { var o = (Object)MemberwiseClone(); o.destroyed = false; return o; }
 	}
-
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public class RequireComponent : Attribute

@@ -9,39 +9,27 @@ namespace UnityEngine
 	}
 
 	[Flags]
-	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+	public enum CollisionFlags { None = 0, Sides = 1, Below = 4 }
 
 	public class Collider : Component
 	{
-		public bool enabled = true;
 		public bool isTrigger;
 		internal virtual bool Contains(Vector3 p) { return false; }
 	}
-	public class BoxCollider : Collider
-	{
-		public Vector3 center, size = Vector3.one;
-		internal override bool Contains(Vector3 p)
-		{
-			var l = transform.InverseTransformPoint(p) - center;
-			return Mathf.Abs(l.x) <= size.x / 2 && Mathf.Abs(l.y) <= size.y / 2 && Mathf.Abs(l.z) <= size.z / 2;
-		}
-	}
 	public class SphereCollider : Collider
 	{
-		public Vector3 center; public float radius = 0.5f;
+		public float radius = 0.5f;
 		internal override bool Contains(Vector3 p)
 		{
 			var s = transform.lossyScale;
-			return Vector3.Distance(p, transform.TransformPoint(center)) <= radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
+			return Vector3.Distance(p, transform.position) <= radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
 		}
 	}
 
-	// Moves freely in x and z; the ground is the plane y = 0. Entering or leaving a trigger (box or sphere)
+	// Moves freely in x and z; the ground is the plane y = 0. Entering or leaving a trigger (a sphere)
 	// sends OnTriggerEnter / OnTriggerExit to both objects.
 	public sealed class CharacterController : Collider
 	{
-		public float radius = 0.5f, height = 2f;
-		public Vector3 center;
 		[NoClone] Vector3 _velocity;
 		[NoClone] CollisionFlags _flags;
 		[NoClone] System.Collections.Generic.List<Collider> inside = new System.Collections.Generic.List<Collider>();
@@ -64,12 +52,12 @@ namespace UnityEngine
 				foreach (var c in g.GetComponents<Collider>())
 				{
 					if (!c.isTrigger) continue;
-					bool now = c.enabled && c.Contains(to), was = inside.Contains(c);
+					bool now = c.Contains(to), was = inside.Contains(c);
 					if (now == was) continue;
 					string msg = now ? "OnTriggerEnter" : "OnTriggerExit";
 					if (now) inside.Add(c); else inside.Remove(c);
-					g.SendMessage(msg, this, SendMessageOptions.DontRequireReceiver);
-					if (this) gameObject.SendMessage(msg, c, SendMessageOptions.DontRequireReceiver);
+					g.SendMessage(msg, this, false);
+					if (this) gameObject.SendMessage(msg, c, false);
 				}
 			}
 			return _flags;
@@ -81,7 +69,5 @@ namespace UnityEngine
 	{
 		public readonly GameObject gameObject;
 		public Collision(GameObject other) { gameObject = other; }
-		public Transform transform { get { return gameObject.transform; } }
-		public Collider collider { get { return gameObject.GetComponent<Collider>(); } }
 	}
 }

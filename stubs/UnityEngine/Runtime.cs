@@ -10,7 +10,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get { return Scene.deltaTime; } }
-		public static float time { get { return (float)Scene.time; } }
 		public static int frameCount { get { return Scene.frameCount; } }
 		public static float timeScale = 1f;
 	}
@@ -23,11 +22,10 @@ namespace UnityEngine
 		public Vector2 position;
 		public Vector2 deltaPosition;
 		public TouchPhase phase;
-		public int tapCount;
 		public Touch(int fingerId, Vector2 position, TouchPhase phase)
 		{
 			this.fingerId = fingerId; this.position = position; this.phase = phase;
-			deltaPosition = Vector2.zero; tapCount = 1;
+			deltaPosition = Vector2.zero;
 		}
 	}
 
@@ -51,7 +49,7 @@ namespace UnityEngine
 		public static int height { get { return 640; } }
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, LinuxPlayer, IPhonePlayer, Android }
+	public enum RuntimePlatform { LinuxPlayer, IPhonePlayer, Android }
 
 	public static class Application
 	{
@@ -69,7 +67,7 @@ namespace UnityEngine
 		}
 	}
 
-	// Saved in <persistentDataPath>/PlayerPrefs.txt, one "key<TAB>type<TAB>value" line each, written on each change.
+	// Saved in <persistentDataPath>/PlayerPrefs.txt, one "key<TAB>type<TAB>value" line each (int or string), written on each change.
 	public static class PlayerPrefs
 	{
 		static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
@@ -85,17 +83,16 @@ namespace UnityEngine
 				if (p.Length != 3) continue;
 				string key = Unescape(p[0]), v = Unescape(p[2]);
 				if (p[1] == "int") prefs[key] = int.Parse(v, CultureInfo.InvariantCulture);
-				else if (p[1] == "float") prefs[key] = float.Parse(v, CultureInfo.InvariantCulture);
 				else prefs[key] = v;
 			}
 		}
-		public static void Save()
+		static void Save()
 		{
 			var sb = new StringBuilder();
 			foreach (var kv in prefs)
 			{
-				string type = kv.Value is int ? "int" : kv.Value is float ? "float" : "string";
-				string v = kv.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
+				string type = kv.Value is int ? "int" : "string";
+				string v = Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
 				sb.Append(Escape(kv.Key)).Append('\t').Append(type).Append('\t').Append(Escape(v)).Append('\n');
 			}
 			Directory.CreateDirectory(Application.persistentDataPath);
@@ -120,22 +117,15 @@ namespace UnityEngine
 		internal static IEnumerable<KeyValuePair<string, string>> All()
 		{
 			foreach (var kv in prefs)
-				yield return new KeyValuePair<string, string>(kv.Key, kv.Value is float f ? f.ToString(CultureInfo.InvariantCulture) : Convert.ToString(kv.Value, CultureInfo.InvariantCulture));
+				yield return new KeyValuePair<string, string>(kv.Key, Convert.ToString(kv.Value, CultureInfo.InvariantCulture));
 		}
 
 		static void Set(string key, object value) { prefs[key] = value; Save(); }
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue) { object v; return prefs.TryGetValue(key, out v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { object v; return prefs.TryGetValue(key, out v) && v is float f ? f : defaultValue; }
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) { object v; return prefs.TryGetValue(key, out v) && v is string s ? s : defaultValue; }
+		public static int GetInt(string key) { object v; return prefs.TryGetValue(key, out v) && v is int i ? i : 0; }
+		public static string GetString(string key) { object v; return prefs.TryGetValue(key, out v) && v is string s ? s : ""; }
 		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (prefs.Remove(key)) Save(); }
-		public static void DeleteAll() { prefs.Clear(); Save(); }
 	}
 
 	public static class Resources
@@ -146,19 +136,11 @@ namespace UnityEngine
 			Object o;
 			return registry.TryGetValue(path, out o) && o ? o : null;
 		}
-		public static Object Load(string path, Type systemTypeInstance)
-		{
-			var o = Load(path);
-			return o != null && systemTypeInstance.IsInstanceOfType(o) ? o : null;
-		}
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+		// Nothing is loaded beyond the registry, so there is nothing to unload.
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
 	}
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get { return true; } }
-	}
+	public class AsyncOperation : YieldInstruction { }
 
 	// Log goes to standard output as is; warnings and errors to standard error.
 	public static class Debug
