@@ -25,7 +25,8 @@ public static class TestHost
 			Commands.Run(command, output);
 		string text = output.ToString();
 		Assert.DoesNotContain("error: ", text);
-		Assert.DoesNotContain("Exception", text);
+		foreach (string fault in new[] { "Exception", "no script named", "has no receiver", "couldn't be started" })
+			Assert.DoesNotContain(fault, text);
 		return text;
 	}
 }

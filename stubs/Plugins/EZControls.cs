@@ -126,3 +126,8 @@ public class UIScrollList : MonoBehaviour
 		ScrollPosition = pos;
 	}
 }
+
+/// <summary>The root of one item of a scroll list.</summary>
+public class UIListItemContainer : MonoBehaviour
+{
+}
