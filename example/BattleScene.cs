@@ -94,8 +94,12 @@ public static class BattleScene
 		p.RightHand = p.weaponParent = handR.transform;
 		p._weaponNode = Node("weapon", handR).transform;
 		p.blade = Weapon("blade", handR, "Untagged", 0, null).transform;
-		p.blade2 = Weapon("blade2", handL, "Untagged", 0, null).transform;
-		p.blade.gameObject.layer = p.blade2.gameObject.layer = 12;
+		p.blade.gameObject.layer = 12;
+		if (style == 3) // only the gloves strike with the left hand too
+		{
+			p.blade2 = Weapon("blade2", handL, "Untagged", 0, null).transform;
+			p.blade2.gameObject.layer = 12;
+		}
 		p.righthandGun = Node("gunR", handR).transform;
 		p.lefthandGun = Node("gunL", handL).transform;
 		GameObject gun = Node("gun", handR, 0, 0, 0.5f);

@@ -164,11 +164,16 @@ public static class Commands
 	/// <summary>A call with several arguments, as another script makes it (SendMessage takes one).</summary>
 	static void CallWithArguments(GameObject go, string method, string[] args)
 	{
+		bool called = false;
 		foreach (Component c in go.GetComponents<Component>()) {
 			MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (m != null && m.GetParameters().Length == args.Length)
+			if (m != null && m.GetParameters().Length == args.Length) {
 				m.Invoke(c, m.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, System.Globalization.CultureInfo.InvariantCulture)).ToArray());
+				called = true;
+			}
 		}
+		if (!called)
+			throw new ArgumentException("no " + method + " with " + args.Length + " arguments on " + EngineHost.PathOf(go));
 	}
 
 	/// <summary>Presses, releases or taps the EZ GUI control on the object.</summary>

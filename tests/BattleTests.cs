@@ -55,6 +55,15 @@ public class BattleTests
 		Assert.DoesNotContain("skillpad41", s);
 		TestHost.More("press rightPad12(Clone)", "frames 1");
 		Assert.Equal("STATE_ATTACK_L ACTION_ATTACK_0", State());
+		Assert.Equal("null", Field("Player", "blade2"));
+	}
+
+	[Fact]
+	public void OnlyTheGlovesStrikeWithTheLeftHandToo()
+	{
+		TestHost.Run("pref WeaponInHand 2", "scene battle", "press rightPad13(Clone)", "frames 1", "send Player StartAttack aa",
+			"hit Enemy1 Player/handR/blade", "hit Enemy1 Player/handL/blade2");
+		Assert.Equal("244", Field("Enemy1", "HitPoint"));
 	}
 
 	[Fact]
@@ -309,7 +318,8 @@ public class BattleTests
 		Assert.Equal(2, Count(s, "[sound] play audioClip1"));
 		Assert.DoesNotContain("[sound] stop", s);
 		Assert.Contains("[sound] stop audioClip1", TestHost.More("send Player StartPlaySFX skill5"));
-		Assert.DoesNotContain("[sound]", TestHost.Run("pref Sound 0", "scene battle", "send Player StartPlaySFX attack1"));
+		TestHost.Run("pref Sound 0", "scene battle");
+		Assert.DoesNotContain("[sound]", TestHost.More("send Player StartPlaySFX attack1"));
 	}
 
 	[Fact]

@@ -242,6 +242,7 @@ namespace UnityEngine
 				CallMessage(mb, "OnDestroy", null);
 				StopCoroutines(mb);
 			}
+			if (c is AudioSource a) a.Stop();
 			c.destroyed = true;
 		}
 
