@@ -62,13 +62,12 @@ public class AnimationController : MonoBehaviour
     }
 
     /// <summary>
-    /// Plays the clip of the state and action; no clip plays nothing, and a clip already playing
-    /// goes on without rewinding (as the engine's Animation.Play does).
+    /// Plays the clip of the state and action; no clip plays nothing.
     /// </summary>
     public void SetAni(PlayerLogicManager.LState state, PlayerLogicManager.LAction action)
     {
         string clip = ClipName(state, action);
-        if (clip != null && !animationTarget.IsPlaying(clip))
+        if (clip != null)
         {
             animationTarget.Play(clip);
         }

@@ -34,10 +34,11 @@ namespace UnityEngine
 		bool isPlaying { get { return states.Values.Any(s => s.enabled); } }
 		public bool IsPlaying(string clipName) { AnimationState s; return states.TryGetValue(clipName, out s) && s.enabled; }
 
+		// Stops the other clips; a clip already playing goes on without rewinding.
 		public bool Play(string clipName)
 		{
 			var st = this[clipName];
-			foreach (var s in states.Values) { s.enabled = false; s.time = 0; }
+			foreach (var s in states.Values) if (s != st) { s.enabled = false; s.time = 0; }
 			st.enabled = true;
 			return true;
 		}
