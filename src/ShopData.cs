@@ -16,6 +16,8 @@ public class ShopData
     private const int MaxSkillLevel = 5;
     private const int StartCoin = 1000;
     private const int StartStone = 20;
+    private const string StartWeapons = "1,2,3";
+    private const string StartGuns = "1";
 
     private static ShopData _instance;
     private readonly PlayerData _player = new PlayerData();
@@ -261,12 +263,12 @@ public class ShopData
     /// </summary>
     public void GetMyWeaponList(out ArrayList ids, out ArrayList index)
     {
-        MyList("weapons", GetList("MyWeapons", "1,2,3"), out ids, out index);
+        MyList("weapons", GetList("MyWeapons", StartWeapons), out ids, out index);
     }
 
     public void GetMyGunList(out ArrayList ids, out ArrayList index)
     {
-        MyList("guns", GetList("MyGuns", "1"), out ids, out index);
+        MyList("guns", GetList("MyGuns", StartGuns), out ids, out index);
     }
 
     private void MyList(string table, List<string> owned, out ArrayList ids, out ArrayList index)
@@ -278,12 +280,12 @@ public class ShopData
 
     public void BuyWeapon(string id)
     {
-        AddToList("MyWeapons", "1,2,3", id);
+        AddToList("MyWeapons", StartWeapons, id);
     }
 
     public void BuyGun(string id)
     {
-        AddToList("MyGuns", "1", id);
+        AddToList("MyGuns", StartGuns, id);
     }
 
     /// <summary>
@@ -291,7 +293,7 @@ public class ShopData
     /// </summary>
     public void SetWeaponInHand(string id)
     {
-        if (GetList("MyWeapons", "1,2,3").Contains(id))
+        if (GetList("MyWeapons", StartWeapons).Contains(id))
         {
             PlayerPrefs.SetInt("WeaponInHand", Int(id));
             GetPlayerInfo();
@@ -300,7 +302,7 @@ public class ShopData
 
     public void SetGunInHand(string id)
     {
-        if (GetList("MyGuns", "1").Contains(id))
+        if (GetList("MyGuns", StartGuns).Contains(id))
         {
             PlayerPrefs.SetInt("GunInHand", Int(id));
         }
@@ -627,12 +629,12 @@ public class ShopData
 
     public void AchievementWeaponExpert()
     {
-        Achieve("AchievementWeaponExpert", Table("weapons").Count == GetList("MyWeapons", "1,2,3").Count);
+        Achieve("AchievementWeaponExpert", Table("weapons").Count == GetList("MyWeapons", StartWeapons).Count);
     }
 
     public void AchievementGunExpert()
     {
-        Achieve("AchievementGunExpert", Table("guns").Count == GetList("MyGuns", "1").Count);
+        Achieve("AchievementGunExpert", Table("guns").Count == GetList("MyGuns", StartGuns).Count);
     }
 
     public void AchievementAccesorryExpert()
