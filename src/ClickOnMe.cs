@@ -480,6 +480,8 @@ public class ClickOnMe : MonoBehaviour
 
             if (SelectedTab5 && SelectedTab == "Tab1")
             {
+                // The floor view still shows, so GoPanel must not take Tab1 as the panel shown.
+                SelectedTab = "Tab5";
                 GoGame();
             }
             SelectedTab5 = false;

@@ -42,10 +42,10 @@ public class PlayMovie : MonoBehaviour
 
 
 	/// <summary>
-	/// Copies a file from streamingAssets to persistentDataPath only when it is not already there.
-	/// Write errors are swallowed.
+	/// Copies a file from streamingAssets to persistentDataPath only when it is not already there,
+	/// once the download is done (run it as a coroutine). Write errors are swallowed.
 	/// </summary>
-	public void CheckDocument (string fname)
+	public IEnumerator CheckDocument (string fname)
 	{
 		string str = Application.persistentDataPath + "/" + fname;
 		
@@ -56,7 +56,7 @@ public class PlayMovie : MonoBehaviour
 			string assetPath = Application.streamingAssetsPath + "/" + fname1;
 			debug += "asset path is: " + assetPath;
 			WWW www = new WWW (assetPath);
-			Download (www);
+			yield return StartCoroutine (Download (www));
 			result = www.bytes;
 			if (result != null) {
 				try {

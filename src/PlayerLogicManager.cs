@@ -1458,7 +1458,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
             case LState.STATE_ATTACK_D_SKILL:
                 _canBeBreak = false;
                 attackOffset = Mathf.Abs(_attackNodeTransform.localPosition.z);
-                if (!animationController.AniIsPlaying(LState.STATE_ATTACK_SKILL, playerAction))
+                if (!animationController.AniIsPlaying(LState.STATE_ATTACK_D_SKILL, playerAction))
                 {
                     switch (action)
                     {

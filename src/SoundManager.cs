@@ -213,8 +213,9 @@ public class SoundManager : MonoBehaviour
 				}
 			}
 			
+			index = 0;
 			for (; index < _sfxChannelsNumber; index++) {
-				if ((_sfxChannel [index].clip).Equals (clip)) {
+				if (_sfxChannel [index].clip == clip) {
 					if (!_sfxChannel [index].isPlaying) {
 						_sfxChannel [index].Play ();
 					}

@@ -165,7 +165,7 @@ public class BattleTests
 		Assert.Equal(2, Count("Bullts"));
 		s += TestHost.More("frames 9", "release skillpad31(Clone)", "frames 40");
 		Assert.Equal(3, Count("Bullts"));
-		Assert.Equal(6, Count(s, "[sound] play gunshot0"));
+		Assert.Equal(5, Count(s, "[sound] play gunshot0"));
 		Assert.Equal("STATE_IDLE ACTION_IDLE", State());
 	}
 
@@ -318,6 +318,8 @@ public class BattleTests
 		Assert.Equal(2, Count(s, "[sound] play audioClip1"));
 		Assert.DoesNotContain("[sound] stop", s);
 		Assert.Contains("[sound] stop audioClip1", TestHost.More("send Player StartPlaySFX skill5"));
+		TestHost.More("send Player StartPlaySFX skill1_03");
+		Assert.Equal(1, Count(TestHost.More("send Player StartPlaySFX skill1_03"), "[sound] play xunhuan"));
 		TestHost.Run("pref Sound 0", "scene battle");
 		Assert.DoesNotContain("[sound]", TestHost.More("send Player StartPlaySFX attack1"));
 	}

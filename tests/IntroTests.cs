@@ -18,7 +18,7 @@ public class IntroTests
 	[Fact]
 	public void CheckDocumentCopiesABundledFileOnce()
 	{
-		TestHost.Run("scene intro", "send Intro CheckDocument skills.txt");
+		TestHost.Run("scene intro", "send Intro CheckDocument skills.txt", "frames 1");
 		string copy = Path.Combine(TestHost.SaveFolder, "skills.txt");
 		Assert.Equal(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "StreamingAssets", "skills.txt")), File.ReadAllText(copy));
 		File.WriteAllText(copy, "changed by the player");

@@ -84,15 +84,21 @@ namespace UnityEngine
 	}
 
 
-	// Reads a local file (path or file:// url) at once; bytes stay null when it can't be read.
+	// Reads a local file (path or file:// url); as in the engine, the download is done only after
+	// the frame it starts in (a coroutine yielding it goes on then), and until then bytes is empty.
+	// Done, bytes stays null when the file can't be read.
 	public sealed class WWW
 	{
-		public byte[] bytes { get; private set; }
+		readonly byte[] data;
+		readonly int startFrame = Scene.frameCount;
+
+		public bool isDone { get { return Scene.frameCount > startFrame; } }
+		public byte[] bytes { get { return isDone ? data : new byte[0]; } }
 
 		public WWW(string url)
 		{
 			string path = url.StartsWith("file://") ? url.Substring(7) : url;
-			try { bytes = File.ReadAllBytes(path); }
+			try { data = File.ReadAllBytes(path); }
 			catch (IOException) { }
 			catch (UnauthorizedAccessException) { }
 		}
