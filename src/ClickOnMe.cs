@@ -240,89 +240,89 @@ public class ClickOnMe : MonoBehaviour
     {
         string returnString = string.Empty;
         int price = 0;
-        int item1 = 0;
-        int item2 = 0;
+        int coinAmount = 0;
+        int gemAmount = 0;
 
         bool isCoin =string.Compare(type, "COIN")==0;
         if (isCoin)
         {
             if (pricedif < 1000)
             {
-                item1 = 1000;
+                coinAmount = 1000;
                 price = 1;
                 currentPurchaseItem = "packcoin_zero";
             }
             else if (pricedif < 4000)
             {
-                item1 = 4000;
+                coinAmount = 4000;
                 price = 3;
                 currentPurchaseItem = "packcoin_one";
             }
             else if (pricedif < 8000)
             {
-                item1 = 8000;
+                coinAmount = 8000;
                 price = 5;
                 currentPurchaseItem = "packcoin_two";
             }
             else if (pricedif < 20000)
             {
-                item1 = 20000;
+                coinAmount = 20000;
                 price = 10;
                 currentPurchaseItem ="packcoin_three";
             }
             else if (pricedif < 50000)
             {
-                item1 = 50000;
+                coinAmount = 50000;
                 price = 20;
                 currentPurchaseItem="packcoin_four";
             }
             else if (pricedif < 100000)
             {
-                item1 = 100000;
+                coinAmount = 100000;
                 price = 30;
                 currentPurchaseItem = "packcoin_five";
             }
-            returnString = string.Format("金币数量不足，花费 {0} 元购买 {1} 金币!", price, item1);
+            returnString = string.Format("金币数量不足，花费 {0} 元购买 {1} 金币!", price, coinAmount);
         }
         else
         {
             if (pricedif < 10)
             {
-                item2 = 10;
+                gemAmount = 10;
                 price = 1;
                 currentPurchaseItem = "packgem_zero";
             }
             else if (pricedif < 40)
             {
-                item2 = 40;
+                gemAmount = 40;
                 price = 3;
                 currentPurchaseItem = "packgem_one";
             }
             else if (pricedif < 80)
             {
-                item2 = 80;
+                gemAmount = 80;
                 price = 5;
                 currentPurchaseItem = "packgem_two";
             }
             else if (pricedif < 200)
             {
-                item2 = 200;
+                gemAmount = 200;
                 price = 10;
                 currentPurchaseItem = "packgem_three";
             }
             else if (pricedif < 500)
             {
-                item2 = 500;
+                gemAmount = 500;
                 price = 20;
                 currentPurchaseItem = "packgem_four";
             }
             else if (pricedif < 1000)
             {
-                item2 = 1000;
+                gemAmount = 1000;
                 price = 30;
                 currentPurchaseItem = "packgem_five";
             }
-            returnString = string.Format("宝石数量不足，花费 {0} 元购买 {1} 宝石!", price, item2);
+            returnString = string.Format("宝石数量不足，花费 {0} 元购买 {1} 宝石!", price, gemAmount);
         }
         return returnString;
     }
@@ -1000,25 +1000,25 @@ public class ClickOnMe : MonoBehaviour
                     theEvent.SetBtnText("BTN_SHARE");
                     shareSuit12 = theEvent;
                 }
-                int powerupIndex ;
+                int ownedCount ;
                 if (powerUp.PowerupType == (int)PowerupCategory.CONSUMABLE)
                 {
-                    powerupIndex=0;
+                    ownedCount=0;
                     switch (powerUp.ID)
                     {
                         case 1:
-                            powerupIndex = ShopInit.Instance.GetHealthBarNum();
+                            ownedCount = ShopInit.Instance.GetHealthBarNum();
                             break;
                         case 2:
-                            powerupIndex = ShopData.Instance.GetEnergyBarNum();
+                            ownedCount = ShopData.Instance.GetEnergyBarNum();
                             break;
                         case 3:
-                            powerupIndex = ShopData.Instance.GetPowerBarNum();
+                            ownedCount = ShopData.Instance.GetPowerBarNum();
                             break;
                     }
 
-                    theEvent.LblCount.Text = "Own:" + powerupIndex;
-                    if (powerupIndex >= powerUp.BuyLimit)
+                    theEvent.LblCount.Text = "Own:" + ownedCount;
+                    if (ownedCount >= powerUp.BuyLimit)
                     {
                         theEvent.SetBtnText("BTN_SOLD_OUT");
                     }

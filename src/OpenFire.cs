@@ -14,8 +14,8 @@ public class OpenFire : MonoBehaviour
     public ParticleSystem fireParticle;
     public Transform fireTrans;
     /// <summary>
-    /// The slots are indexed by muzzle, so Muzzle may hold at most 7 entries. jake arrays run
-    /// parallel, with jake[k] being the Bullt on bullet[k] at the same level.
+    /// The slots are indexed by muzzle, so Muzzle may hold at most 7 entries. The bulletFlight
+    /// arrays run parallel, with bulletFlight[k] being the Bullt on bullet[k] at the same level.
     /// </summary>
     GameObject[] bullet = new GameObject[7];
     GameObject[] bullet1 = new GameObject[7];
@@ -23,12 +23,12 @@ public class OpenFire : MonoBehaviour
     GameObject[] bullet3 = new GameObject[7];
     GameObject[] bullet4 = new GameObject[7];
     GameObject[] bullet5 = new GameObject[7];
-    Bullt[] jake = new Bullt[7];
-    Bullt[] jake1 = new Bullt[7];
-    Bullt[] jake2 = new Bullt[7];
-    Bullt[] jake3 = new Bullt[7];
-    Bullt[] jake4 = new Bullt[7];
-    Bullt[] jake5 = new Bullt[7];
+    Bullt[] bulletFlight = new Bullt[7];
+    Bullt[] bulletFlight1 = new Bullt[7];
+    Bullt[] bulletFlight2 = new Bullt[7];
+    Bullt[] bulletFlight3 = new Bullt[7];
+    Bullt[] bulletFlight4 = new Bullt[7];
+    Bullt[] bulletFlight5 = new Bullt[7];
 
     public float bulltSpeed = 20;
     public float bulltSpawnTime = 1;
@@ -149,10 +149,10 @@ public class OpenFire : MonoBehaviour
                 // Speed, lifetime and the child Sword's damage, effect, knockback type and factor
                 // are set only at creation. The prefab needs a Bullt and a child Sword.
                 bullet[i - 1] = Instantiate(BulletObject, obj.transform.position, playerTrans.rotation) as GameObject;
-                jake[i - 1] = bullet[i - 1].GetComponent<Bullt>();
-                jake[i - 1].BULLTSPEED=bulltSpeed;
+                bulletFlight[i - 1] = bullet[i - 1].GetComponent<Bullt>();
+                bulletFlight[i - 1].BULLTSPEED=bulltSpeed;
 
-                jake[i - 1].spawnTime =bulltSpawnTime;
+                bulletFlight[i - 1].spawnTime =bulltSpawnTime;
                 var sword = bullet[i - 1].transform.GetComponentInChildren<Sword>();
                 sword.Damage = bulletDamage;
                 sword._effectType = _bulletEffect;
@@ -168,11 +168,11 @@ public class OpenFire : MonoBehaviour
                     if (bullet1[i - 1] == null)
                     {
                         bullet1[i - 1] = Instantiate(BulletObject, obj.transform.position, playerTrans.rotation) as GameObject;
-                        jake1[i - 1] = bullet1[i - 1].GetComponent<Bullt>();
-                        jake1[i - 1].BULLTSPEED = bulltSpeed;
+                        bulletFlight1[i - 1] = bullet1[i - 1].GetComponent<Bullt>();
+                        bulletFlight1[i - 1].BULLTSPEED = bulltSpeed;
                      
                        
-                        jake1[i - 1].spawnTime =bulltSpawnTime;
+                        bulletFlight1[i - 1].spawnTime =bulltSpawnTime;
                         var sword = bullet1[i - 1].transform.GetComponentInChildren<Sword>();
                         sword.Damage = bulletDamage;
                         sword._effectType = _bulletEffect;
@@ -186,11 +186,11 @@ public class OpenFire : MonoBehaviour
                             if (bullet2[i - 1] == null)
                             {
                                 bullet2[i - 1] = Instantiate(BulletObject, obj.transform.position, playerTrans.rotation) as GameObject;
-                                jake2[i - 1] = bullet2[i - 1].GetComponent<Bullt>();
-                                jake2[i - 1].BULLTSPEED = bulltSpeed;
+                                bulletFlight2[i - 1] = bullet2[i - 1].GetComponent<Bullt>();
+                                bulletFlight2[i - 1].BULLTSPEED = bulltSpeed;
                                
                                 
-                                jake2[i - 1].spawnTime = bulltSpawnTime;
+                                bulletFlight2[i - 1].spawnTime = bulltSpawnTime;
                                 var sword = bullet2[i - 1].transform.GetComponentInChildren<Sword>();
                                 sword.Damage = bulletDamage;
                                 sword._effectType = _bulletEffect;
@@ -205,11 +205,11 @@ public class OpenFire : MonoBehaviour
                                     {
 
                                         bullet3[i - 1] = Instantiate(BulletObject, obj.transform.position, playerTrans.rotation) as GameObject;
-                                        jake3[i - 1] = bullet3[i - 1].GetComponent<Bullt>();
-                                        jake3[i - 1].BULLTSPEED = bulltSpeed;
+                                        bulletFlight3[i - 1] = bullet3[i - 1].GetComponent<Bullt>();
+                                        bulletFlight3[i - 1].BULLTSPEED = bulltSpeed;
                                        
                                        
-                                        jake3[i - 1].spawnTime = bulltSpawnTime;
+                                        bulletFlight3[i - 1].spawnTime = bulltSpawnTime;
                                         var sword = bullet3[i - 1].transform.GetComponentInChildren<Sword>();
                                         sword.Damage = bulletDamage;
                                         sword._effectType = _bulletEffect;
@@ -224,11 +224,11 @@ public class OpenFire : MonoBehaviour
                                             {
 
                                                 bullet4[i - 1] = Instantiate(BulletObject, obj.transform.position, playerTrans.rotation) as GameObject;
-                                                jake4[i - 1] = bullet4[i - 1].GetComponent<Bullt>();
-                                                jake4[i - 1].BULLTSPEED=bulltSpeed;
+                                                bulletFlight4[i - 1] = bullet4[i - 1].GetComponent<Bullt>();
+                                                bulletFlight4[i - 1].BULLTSPEED=bulltSpeed;
                                                 
                                                 
-                                                jake4[i - 1].spawnTime = bulltSpawnTime;
+                                                bulletFlight4[i - 1].spawnTime = bulltSpawnTime;
                                                 var sword = bullet4[i - 1].transform.GetComponentInChildren<Sword>();
                                                 sword.Damage = bulletDamage;
                                                 sword._effectType = _bulletEffect;
@@ -243,11 +243,11 @@ public class OpenFire : MonoBehaviour
                                                     {
 
                                                         bullet5[i - 1] = Instantiate(BulletObject, obj.transform.position, playerTrans.rotation) as GameObject;
-                                                        jake5[i - 1] = bullet5[i - 1].GetComponent<Bullt>();
-                                                        jake5[i - 1].BULLTSPEED = bulltSpeed;
+                                                        bulletFlight5[i - 1] = bullet5[i - 1].GetComponent<Bullt>();
+                                                        bulletFlight5[i - 1].BULLTSPEED = bulltSpeed;
                                                       
                                                       
-                                                        jake5[i - 1].spawnTime = bulltSpawnTime;
+                                                        bulletFlight5[i - 1].spawnTime = bulltSpawnTime;
                                                         var sword = bullet5[i - 1].transform.GetComponentInChildren<Sword>();
                                                         sword.Damage = bulletDamage;
                                                         sword._effectType = _bulletEffect;
@@ -262,7 +262,7 @@ public class OpenFire : MonoBehaviour
                                                         bullet5[i - 1].transform.gameObject.SetActive(true);
                                                         bullet5[i - 1].transform.position = obj.transform.position;
                                                         bullet5[i - 1].transform.rotation = playerTrans.rotation;
-                                                        jake5[i - 1].spawnTime = bulltSpawnTime;
+                                                        bulletFlight5[i - 1].spawnTime = bulltSpawnTime;
                                                     }
                                                 }
                                                 else
@@ -270,7 +270,7 @@ public class OpenFire : MonoBehaviour
                                                     bullet4[i - 1].gameObject.SetActive(true);
                                                     bullet4[i - 1].transform.position = obj.transform.position;
                                                     bullet4[i - 1].transform.rotation = playerTrans.rotation;
-                                                    jake4[i - 1].spawnTime = bulltSpawnTime;
+                                                    bulletFlight4[i - 1].spawnTime = bulltSpawnTime;
                                                 }
                                             }
 
@@ -280,7 +280,7 @@ public class OpenFire : MonoBehaviour
                                             bullet3[i - 1].gameObject.SetActive(true);
                                             bullet3[i - 1].transform.position = obj.transform.position;
                                             bullet3[i - 1].transform.rotation = playerTrans.rotation;
-                                            jake3[i - 1].spawnTime = bulltSpawnTime;
+                                            bulletFlight3[i - 1].spawnTime = bulltSpawnTime;
                                         }
                                     }
 
@@ -290,7 +290,7 @@ public class OpenFire : MonoBehaviour
                                     bullet2[i - 1].gameObject.SetActive(true);
                                     bullet2[i - 1].transform.position = obj.transform.position;
                                     bullet2[i - 1].transform.rotation = playerTrans.rotation;
-                                    jake2[i - 1].spawnTime = bulltSpawnTime;
+                                    bulletFlight2[i - 1].spawnTime = bulltSpawnTime;
                                 }
 
                             }
@@ -301,7 +301,7 @@ public class OpenFire : MonoBehaviour
                             bullet1[i - 1].gameObject.SetActive(true);
                             bullet1[i - 1].transform.position = obj.transform.position;
                             bullet1[i - 1].transform.rotation = playerTrans.rotation;
-                            jake1[i - 1].spawnTime = bulltSpawnTime;
+                            bulletFlight1[i - 1].spawnTime = bulltSpawnTime;
                         }
                     }
 
@@ -314,7 +314,7 @@ public class OpenFire : MonoBehaviour
                     bullet[i - 1].gameObject.SetActive(true);
                     bullet[i - 1].transform.position = obj.transform.position;
                     bullet[i - 1].transform.rotation = playerTrans.rotation;
-                    jake[i - 1].spawnTime = bulltSpawnTime;
+                    bulletFlight[i - 1].spawnTime = bulltSpawnTime;
                 }
                 #endregion
             }

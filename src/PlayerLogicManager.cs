@@ -119,12 +119,12 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
     public bool hasLowerSPcrystal;
     public bool hasIncreaseDamagecrystal;
     public bool hasIncreaseHealthcrystal;
-    private GameObject goa;
-    private GameObject gob;
-    private GameObject goc;
-    private GameObject god;
-    private GameObject goe;
-    private GameObject gof;
+    private GameObject attack1EffectInstance;
+    private GameObject attack2EffectInstance;
+    private GameObject attack3EffectInstance;
+    private GameObject attack4EffectInstance;
+    private GameObject attack5EffectInstance;
+    private GameObject attack6EffectInstance;
     private bool SHOOTING;
     private float fireTime;
     private int SKILL1ENGRY;
@@ -2583,80 +2583,80 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
             case "aa":
                 if (attack1_Effect)
                 {
-                    if (goa)
+                    if (attack1EffectInstance)
                     {
-                        goa.SetActive(true);
-                        StartCoroutine(HideEffect(goa, 0.9f));
+                        attack1EffectInstance.SetActive(true);
+                        StartCoroutine(HideEffect(attack1EffectInstance, 0.9f));
                     }
                     else
                     {
-                        goa = Instantiate(attack1_Effect, ThisTransform.position, ThisTransform.rotation) as GameObject;
-                        goa.transform.parent = ThisTransform;
-                        StartCoroutine(HideEffect(goa, 0.9f));
+                        attack1EffectInstance = Instantiate(attack1_Effect, ThisTransform.position, ThisTransform.rotation) as GameObject;
+                        attack1EffectInstance.transform.parent = ThisTransform;
+                        StartCoroutine(HideEffect(attack1EffectInstance, 0.9f));
                     }
                 }
                 break;
             case "bb":
                 if (attack2_Effect)
                 {
-                    if (gob)
+                    if (attack2EffectInstance)
                     {
-                        gob.SetActive(true);
-                        StartCoroutine(HideEffect(gob, 1f));
+                        attack2EffectInstance.SetActive(true);
+                        StartCoroutine(HideEffect(attack2EffectInstance, 1f));
                     }
                     else
                     {
-                        gob = Instantiate(attack2_Effect, ThisTransform.position, ThisTransform.rotation) as GameObject;
-                        gob.transform.parent = ThisTransform;
-                        StartCoroutine(HideEffect(gob, 1f));
+                        attack2EffectInstance = Instantiate(attack2_Effect, ThisTransform.position, ThisTransform.rotation) as GameObject;
+                        attack2EffectInstance.transform.parent = ThisTransform;
+                        StartCoroutine(HideEffect(attack2EffectInstance, 1f));
                     }
                 }
                 break;
             case "cc":
                 if (attack3_Effect)
                 {
-                    if (goc)
+                    if (attack3EffectInstance)
                     {
-                        goc.SetActive(true);
-                        StartCoroutine(HideEffect(goc, 1f));
+                        attack3EffectInstance.SetActive(true);
+                        StartCoroutine(HideEffect(attack3EffectInstance, 1f));
                     }
                     else
                     {
-                        goc = Instantiate(attack3_Effect, ThisTransform.position, ThisTransform.rotation) as GameObject;
-                        goc.transform.parent = ThisTransform;
-                        StartCoroutine(HideEffect(goc, 1f));
+                        attack3EffectInstance = Instantiate(attack3_Effect, ThisTransform.position, ThisTransform.rotation) as GameObject;
+                        attack3EffectInstance.transform.parent = ThisTransform;
+                        StartCoroutine(HideEffect(attack3EffectInstance, 1f));
                     }
                 }
                 break;
             case "dd":
                 if (attack4_Effect)
                 {
-                    if (god)
+                    if (attack4EffectInstance)
                     {
-                        god.SetActive(true);
-                        StartCoroutine(HideEffect(god, 1.5f));
+                        attack4EffectInstance.SetActive(true);
+                        StartCoroutine(HideEffect(attack4EffectInstance, 1.5f));
                     }
                     else
                     {
-                        god = Instantiate(attack4_Effect, ThisTransform.position, ThisTransform.rotation) as GameObject;
-                        god.transform.parent = ThisTransform;
-                        StartCoroutine(HideEffect(god, 1.5f));
+                        attack4EffectInstance = Instantiate(attack4_Effect, ThisTransform.position, ThisTransform.rotation) as GameObject;
+                        attack4EffectInstance.transform.parent = ThisTransform;
+                        StartCoroutine(HideEffect(attack4EffectInstance, 1.5f));
                     }
                 }
                 break;
             case "ee":
                 if (attack5_Effect)
                 {
-                    if (goe)
+                    if (attack5EffectInstance)
                     {
-                        goe.SetActive(true);
-                        StartCoroutine(HideEffect(goe, 2f));
+                        attack5EffectInstance.SetActive(true);
+                        StartCoroutine(HideEffect(attack5EffectInstance, 2f));
                     }
                     else
                     {
-                        goe = Instantiate(attack5_Effect, ThisTransform.position, ThisTransform.rotation) as GameObject;
-                        goe.transform.parent = ThisTransform;
-                        StartCoroutine(HideEffect(goe, 2f));
+                        attack5EffectInstance = Instantiate(attack5_Effect, ThisTransform.position, ThisTransform.rotation) as GameObject;
+                        attack5EffectInstance.transform.parent = ThisTransform;
+                        StartCoroutine(HideEffect(attack5EffectInstance, 2f));
                     }
                 }
                 break;
@@ -2665,17 +2665,17 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
             case "ff":
                 if (attack6_Effect)
                 {
-                    if (gof )
+                    if (attack6EffectInstance )
                     {
-                        gof.transform.position = new Vector3(0, 1, 0) + 3 * ThisTransform.forward + ThisTransform.position;
-                        gof.transform.rotation = ThisTransform.rotation;
-                        gof.SetActive(true);
-                        StartCoroutine(HideEffect(gof, 2f));
+                        attack6EffectInstance.transform.position = new Vector3(0, 1, 0) + 3 * ThisTransform.forward + ThisTransform.position;
+                        attack6EffectInstance.transform.rotation = ThisTransform.rotation;
+                        attack6EffectInstance.SetActive(true);
+                        StartCoroutine(HideEffect(attack6EffectInstance, 2f));
                     }
                     else
                     {
-                        gof = Instantiate(attack6_Effect, ThisTransform.position + new Vector3(0, 1, 0) + 3 * ThisTransform.forward, ThisTransform.rotation) as GameObject;
-                        StartCoroutine(HideEffect(gof, 2f));
+                        attack6EffectInstance = Instantiate(attack6_Effect, ThisTransform.position + new Vector3(0, 1, 0) + 3 * ThisTransform.forward, ThisTransform.rotation) as GameObject;
+                        StartCoroutine(HideEffect(attack6EffectInstance, 2f));
                     }
                 }
                 break;
@@ -2726,8 +2726,8 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
                 }
                 break;
             case "xuanyun":
-                var aa = Instantiate(xuanyun, ThisTransform.position + 2 * ThisTransform.up, Quaternion.identity) as GameObject;
-                Destroy(aa, 1.1f);
+                var stunEffect = Instantiate(xuanyun, ThisTransform.position + 2 * ThisTransform.up, Quaternion.identity) as GameObject;
+                Destroy(stunEffect, 1.1f);
                 break;
             // The three last-attack hits are centred 1.5, 3 and 4.5 units ahead. Only _01
             // refreshes the enemy list, so it must fire first.
@@ -3137,21 +3137,21 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
     {
         if (attacker.ObjectType == OBJECT_TYPE_EW.OBJ_WEAPON_SWORD)
         {
-            Sword b = attacker as Sword;
-            if (b.Owner != null && b.Owner.ObjectType == OBJECT_TYPE_EW.OBJ_ENEMY_SKELETON)
+            Sword sword = attacker as Sword;
+            if (sword.Owner != null && sword.Owner.ObjectType == OBJECT_TYPE_EW.OBJ_ENEMY_SKELETON)
             {
-                EnemyController c = b.Owner as EnemyController;
+                EnemyController enemy = sword.Owner as EnemyController;
                 if( _canHurt )
                 {
-                    if (c.IsInAttacking)
+                    if (enemy.IsInAttacking)
                     {
                         HandleDamage(attacker, collision);
                     }
-                    if (b.transform.tag == "EnemyBullt")
+                    if (sword.transform.tag == "EnemyBullt")
                     {
                         HandleDamage(attacker, collision);
                     }
-                    if (b.transform.tag == "jiansu")
+                    if (sword.transform.tag == "jiansu")
                     {
                         if (!jiansuEffects)
                         {
@@ -3179,15 +3179,15 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
     {
         if (_hitPoint > 0 && attacker.ObjectType == OBJECT_TYPE_EW.OBJ_WEAPON_SWORD)
         {
-            Sword b = attacker as Sword;
-            if (b.Owner != null && b.Owner.ObjectType == OBJECT_TYPE_EW.OBJ_ENEMY_SKELETON)
+            Sword sword = attacker as Sword;
+            if (sword.Owner != null && sword.Owner.ObjectType == OBJECT_TYPE_EW.OBJ_ENEMY_SKELETON)
             {
-                EnemyController c = b.Owner as EnemyController;
+                EnemyController enemy = sword.Owner as EnemyController;
 
                 // 检查护盾.
                 if (Shield)
                 {
-                    ShieldBlood -= b.Damage;
+                    ShieldBlood -= sword.Damage;
 
                     if ( ShieldBlood < 0 )
                     {
@@ -3198,7 +3198,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
                 }
                 else
                 {
-                    HitPoint -= b.Damage;
+                    HitPoint -= sword.Damage;
                 }
                 
                 beHitCounter++;
@@ -3208,17 +3208,17 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
                 // refreshes the buttons.
                 EnergyPoint++;
 
-                if (b.transform.tag == "blade")
+                if (sword.transform.tag == "blade")
                 {
                     // A "blade" hit tells the attacking enemy that it connected.
-                    c.HitTaget(this);
+                    enemy.HitTaget(this);
                 }
                 // 增加受击变色效果.
                 animationController.SetFlash(_hurtColor, 0.2f);
 
                 if (_canBeBreak)
                 {
-                    if (b.transform.tag == "xuanyun")
+                    if (sword.transform.tag == "xuanyun")
                     {
                         ChangeState(LState.STATE_XUANYUN, LAction.ACTION_XUANYUN);
                     }
@@ -3246,9 +3246,9 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
     /// Fade callback: after the fade-in it starts a 5 s fade-out and registers itself again. After
     /// the fade-out it unregisters and hides the fade object.
     /// </summary>
-    public void FadeOver(CameraManager.EFadeFlag ffg)
+    public void FadeOver(CameraManager.EFadeFlag flag)
     {
-        if (ffg == CameraManager.EFadeFlag.FADEIN)
+        if (flag == CameraManager.EFadeFlag.FADEIN)
         {
             CameraManager.Instance().FadeOut(new Color(1f, 0f, 0f, 0.6f), 5f, 5f);
             CameraManager.Instance().CameraFadeOver = FadeOver;
@@ -3268,33 +3268,33 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
     /// </summary>
     private void LaserCastLeftFire()
     {
-        GameObject go = Instantiate(_skill3Effect, gl.position , ThisTransform.rotation) as GameObject;
-        go.transform.parent = ThisTransform;
-        Destroy(go, 0.2f);
+        GameObject flash = Instantiate(_skill3Effect, gl.position , ThisTransform.rotation) as GameObject;
+        flash.transform.parent = ThisTransform;
+        Destroy(flash, 0.2f);
         GameObject bullet = Instantiate(_bullt, gl.position, ThisTransform.rotation) as GameObject;
         bullet.name = "Bullts";
-        Sword bt = bullet.transform.GetComponentInChildren<Sword>();
+        Sword sword = bullet.transform.GetComponentInChildren<Sword>();
 
-        bt.Damage = GunDamage;
-        bt._effectType = Attacker.EffectType.LaserCastBULLET_ATTACK;
-        bt._hurtType= Attacker.HurtType.KNOCKBACK;
-        bt._backXISHU = 4f;
+        sword.Damage = GunDamage;
+        sword._effectType = Attacker.EffectType.LaserCastBULLET_ATTACK;
+        sword._hurtType= Attacker.HurtType.KNOCKBACK;
+        sword._backXISHU = 4f;
     }
     /// <summary>
     /// Same for the right muzzle gr.
     /// </summary>
     private void LaserCastRightFire()
     {
-        GameObject go = Instantiate(_skill3Effect, gr.position, ThisTransform.rotation) as GameObject;
-        go.transform.parent = ThisTransform;
-        Destroy(go, 0.2f);
+        GameObject flash = Instantiate(_skill3Effect, gr.position, ThisTransform.rotation) as GameObject;
+        flash.transform.parent = ThisTransform;
+        Destroy(flash, 0.2f);
         GameObject bullet = Instantiate(_bullt, gr.position, ThisTransform.rotation) as GameObject;
         bullet.name = "Bullts";
-        Sword bt = bullet.transform.GetComponentInChildren<Sword>();
-        bt.Damage = GunDamage;
-        bt._effectType = Attacker.EffectType.LaserCastBULLET_ATTACK;
-        bt._hurtType = Attacker.HurtType.KNOCKBACK;
-        bt._backXISHU = 4f;
+        Sword sword = bullet.transform.GetComponentInChildren<Sword>();
+        sword.Damage = GunDamage;
+        sword._effectType = Attacker.EffectType.LaserCastBULLET_ATTACK;
+        sword._hurtType = Attacker.HurtType.KNOCKBACK;
+        sword._backXISHU = 4f;
     }
     #endregion
 
@@ -3305,9 +3305,9 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
     /// renaming SwordAttack, LongAttack or DoubleAttack there breaks the binding without a compiler
     /// error. The skill and gun buttons use typed delegates.
     /// </summary>
-    public void InitControlUI( string WeaponType)
+    public void InitControlUI( string style)
     {
-        switch (WeaponType )
+        switch (style )
         {
             case "sword" : 
                 GameObject g11 = (GameObject)Instantiate(Resources.Load("Others/rightPad11"));
@@ -3763,19 +3763,19 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
             {
                 isDefaultGun = false;
                 _gunNode.gameObject.SetActive(false);
-                GameObject gun1 = Instantiate(Resources.Load("Gun/" + gunInHandName + "_left")) as GameObject;
-                gun1.transform.parent = lefthandGun;
-                gun1.transform.localScale = new Vector3(1, 1, 1);
-                gun1.transform.localPosition = Vector3.zero;
-                gun1.transform.localRotation = Quaternion.Euler(0, 180, 180);
-                MyLeftGun = gun1.GetComponent<OpenFire>();
+                GameObject leftGun = Instantiate(Resources.Load("Gun/" + gunInHandName + "_left")) as GameObject;
+                leftGun.transform.parent = lefthandGun;
+                leftGun.transform.localScale = new Vector3(1, 1, 1);
+                leftGun.transform.localPosition = Vector3.zero;
+                leftGun.transform.localRotation = Quaternion.Euler(0, 180, 180);
+                MyLeftGun = leftGun.GetComponent<OpenFire>();
 
-                GameObject gun = Instantiate(Resources.Load("Gun/" + gunInHandName)) as GameObject;
-                gun.transform.parent = righthandGun;
-                gun.transform.localScale = new Vector3(1, 1, 1);
-                gun.transform.localPosition = Vector3.zero;
-                gun.transform.localRotation = Quaternion.Euler(0, 180, 180);
-                MyGun = gun.GetComponent<OpenFire>();
+                GameObject rightGun = Instantiate(Resources.Load("Gun/" + gunInHandName)) as GameObject;
+                rightGun.transform.parent = righthandGun;
+                rightGun.transform.localScale = new Vector3(1, 1, 1);
+                rightGun.transform.localPosition = Vector3.zero;
+                rightGun.transform.localRotation = Quaternion.Euler(0, 180, 180);
+                MyGun = rightGun.GetComponent<OpenFire>();
 
             }
         }
@@ -3791,24 +3791,24 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
                     {
                         _weaponNode.gameObject.SetActive(false);
                     }
-                var _sword = Instantiate(Resources.Load("Weapon/" + weaponInHandName)) as GameObject;
-                _sword.transform.parent = weaponParent;
-                _sword.transform.localScale = new Vector3(1f, 1f, 1f);
-                _sword.transform.localPosition = Vector3.zero;
-                _sword.transform.localRotation = Quaternion.identity;
-                _weaponNode = _sword.transform;
+                var sword = Instantiate(Resources.Load("Weapon/" + weaponInHandName)) as GameObject;
+                sword.transform.parent = weaponParent;
+                sword.transform.localScale = new Vector3(1f, 1f, 1f);
+                sword.transform.localPosition = Vector3.zero;
+                sword.transform.localRotation = Quaternion.identity;
+                _weaponNode = sword.transform;
                 break;
             case 2:
                     if (_weaponNode != null)
                     {
                         _weaponNode.gameObject.SetActive(false);
                     }
-                var _mblade = Instantiate(Resources.Load("Weapon/" + weaponInHandName)) as GameObject;
-                _mblade.transform.parent = weaponParent;
-                _mblade.transform.localScale = new Vector3(1f, 1f, 1f);
-                _mblade.transform.localPosition = Vector3.zero;
-                _mblade.transform.localRotation = Quaternion.identity;
-                _weaponNode = _mblade.transform;
+                var longBlade = Instantiate(Resources.Load("Weapon/" + weaponInHandName)) as GameObject;
+                longBlade.transform.parent = weaponParent;
+                longBlade.transform.localScale = new Vector3(1f, 1f, 1f);
+                longBlade.transform.localPosition = Vector3.zero;
+                longBlade.transform.localRotation = Quaternion.identity;
+                _weaponNode = longBlade.transform;
                 break;
             case 3:
                     if (_weaponNode != null)

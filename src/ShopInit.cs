@@ -333,11 +333,11 @@ public class ShopInit : MonoBehaviour
 
     private void SetNewGunInHand(int gunType, string gunName)
     {
-        var neww = PlayerManager.Weapons[gunType - 1];
+        var playerModel = PlayerManager.Weapons[gunType - 1];
 
-        PlayerManager.CurrentModel = neww;
+        PlayerManager.CurrentModel = playerModel;
 
-        if (neww == null)
+        if (playerModel == null)
         {
             return;
         }
@@ -345,8 +345,8 @@ public class ShopInit : MonoBehaviour
 
         SetAllGuns(gunType, gunName);
 
-        neww.transform.localPosition = new Vector3(neww.transform.localPosition.x, neww.transform.localPosition.y, -520f);
-        neww.ShowGun(gunType);
+        playerModel.transform.localPosition = new Vector3(playerModel.transform.localPosition.x, playerModel.transform.localPosition.y, -520f);
+        playerModel.ShowGun(gunType);
 
         
 
@@ -386,33 +386,33 @@ public class ShopInit : MonoBehaviour
         }
     }
 
-    private void SetGun(int gunType, string gunName, ChangeWeapon neww)
+    private void SetGun(int gunType, string gunName, ChangeWeapon playerModel)
     {
-        for (var i = 0; i < neww.PlayerGunHand.transform.childCount; i++)
+        for (var i = 0; i < playerModel.PlayerGunHand.transform.childCount; i++)
         {
-            ResetModel(gunType, neww.PlayerGunHand.transform.GetChild(i).gameObject);
-            neww.PlayerGunHand.transform.GetChild(i).gameObject.SetActive(false);
+            ResetModel(gunType, playerModel.PlayerGunHand.transform.GetChild(i).gameObject);
+            playerModel.PlayerGunHand.transform.GetChild(i).gameObject.SetActive(false);
         }
 
         if (IsDefaultGun(gunName))
         {
-            neww.DefaultGun.SetActive(true);
+            playerModel.DefaultGun.SetActive(true);
         }
         else
         {
-            var hand = neww.PlayerGunHand.transform.FindChild(gunName);
+            var hand = playerModel.PlayerGunHand.transform.FindChild(gunName);
             if (hand != null)
             {
                 hand.gameObject.SetActive(true);
 
-                if (gunType == 1 && neww.PlayerGunLeftHand != null)
+                if (gunType == 1 && playerModel.PlayerGunLeftHand != null)
                 {
-                    neww.PlayerGunLeftHand.transform.FindChild(gunName).gameObject.SetActive(true);
+                    playerModel.PlayerGunLeftHand.transform.FindChild(gunName).gameObject.SetActive(true);
                 }
             }
             else
             {
-                GetGunInResource(gunType, gunName, neww);
+                GetGunInResource(gunType, gunName, playerModel);
             }
         }
     }
@@ -421,21 +421,21 @@ public class ShopInit : MonoBehaviour
     {
         for (int i = 0; i < PlayerManager.Weapons.Length; i++)
         {
-            var neww = PlayerManager.Weapons[i];
+            var playerModel = PlayerManager.Weapons[i];
 
-            neww.transform.localPosition = new Vector3(neww.transform.localPosition.x, neww.transform.localPosition.y, -1520f);
+            playerModel.transform.localPosition = new Vector3(playerModel.transform.localPosition.x, playerModel.transform.localPosition.y, -1520f);
 
-            neww.DefaultGun.SetActive(false);
-            for (int j = 0; j < neww.PlayerGunHand.transform.childCount; j++)
+            playerModel.DefaultGun.SetActive(false);
+            for (int j = 0; j < playerModel.PlayerGunHand.transform.childCount; j++)
             {
-                neww.PlayerGunHand.transform.GetChild(j).gameObject.SetActive(false);
+                playerModel.PlayerGunHand.transform.GetChild(j).gameObject.SetActive(false);
             }
 
-            if (neww.PlayerGunLeftHand != null && neww.PlayerGunLeftHand.transform.childCount > 0)
+            if (playerModel.PlayerGunLeftHand != null && playerModel.PlayerGunLeftHand.transform.childCount > 0)
             {
-                for (int j = 0; j < neww.PlayerGunLeftHand.transform.childCount; j++)
+                for (int j = 0; j < playerModel.PlayerGunLeftHand.transform.childCount; j++)
                 {
-                    var hand = neww.PlayerGunLeftHand.transform.GetChild(j);
+                    var hand = playerModel.PlayerGunLeftHand.transform.GetChild(j);
                     if (hand != null)
                     {
                         hand.gameObject.SetActive(false);
@@ -447,62 +447,62 @@ public class ShopInit : MonoBehaviour
 
     private void SetNewWeaponInHand(int weaponType, string weaponName)
     {
-        var neww = PlayerManager.Weapons[weaponType - 1];
+        var playerModel = PlayerManager.Weapons[weaponType - 1];
 
-        PlayerManager.CurrentModel = neww;
+        PlayerManager.CurrentModel = playerModel;
 
-        if (neww == null)
+        if (playerModel == null)
         {
             return;
         }
 
-        neww.gameObject.SetActive(true);
-        var hand = neww.PlayerHand.transform.FindChild(weaponName);
+        playerModel.gameObject.SetActive(true);
+        var hand = playerModel.PlayerHand.transform.FindChild(weaponName);
         if (hand != null)
         {
             hand.gameObject.SetActive(true);
 
-            if (weaponType == 3 && neww.PlayerLeftHand != null)
+            if (weaponType == 3 && playerModel.PlayerLeftHand != null)
             {
-                neww.PlayerLeftHand.transform.FindChild(weaponName).gameObject.SetActive(true);
+                playerModel.PlayerLeftHand.transform.FindChild(weaponName).gameObject.SetActive(true);
             }
 
-            neww.Weapon = hand.gameObject;
+            playerModel.Weapon = hand.gameObject;
         }
         else
         {
-            GetWeaponInResource(weaponName, neww);
+            GetWeaponInResource(weaponName, playerModel);
         }
 
-        neww.transform.localPosition = new Vector3(neww.transform.localPosition.x, neww.transform.localPosition.y, -520f);
-        neww.ShowPlayer();
+        playerModel.transform.localPosition = new Vector3(playerModel.transform.localPosition.x, playerModel.transform.localPosition.y, -520f);
+        playerModel.ShowPlayer();
 
 
         _handW = weaponName;
         _beforeWeaponType = weaponType;
    }
 
-    private void GetWeaponInResource(string weaponName, ChangeWeapon neww)
+    private void GetWeaponInResource(string weaponName, ChangeWeapon playerModel)
     {
         var model = Instantiate(Resources.Load("Weapon/" + weaponName)) as GameObject;
         if (model != null)
         {
-            neww.WeaponShow(false);
+            playerModel.WeaponShow(false);
 
-            model.transform.parent = neww.PlayerHand.transform;
+            model.transform.parent = playerModel.PlayerHand.transform;
             model.transform.localPosition = Vector3.zero;
             model.transform.localRotation = Quaternion.identity;
             model.transform.localScale = new Vector3(1f, 1f, 1f);
 
             model.name = weaponName;
 
-            neww.Weapon = model;
-            if (neww.PlayerLeftHand != null)
+            playerModel.Weapon = model;
+            if (playerModel.PlayerLeftHand != null)
             {
                 var leftmodel = Instantiate(Resources.Load("Weapon/" + weaponName + "_left")) as GameObject;
                 if (leftmodel != null)
                 {
-                    leftmodel.transform.parent = neww.PlayerLeftHand.transform;
+                    leftmodel.transform.parent = playerModel.PlayerLeftHand.transform;
                     leftmodel.transform.localPosition = Vector3.zero;
                     leftmodel.transform.localRotation = Quaternion.identity;
                     leftmodel.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -514,14 +514,14 @@ public class ShopInit : MonoBehaviour
         }
     }
 
-    private void GetGunInResource(int gunType, string gunName, ChangeWeapon neww)
+    private void GetGunInResource(int gunType, string gunName, ChangeWeapon playerModel)
     {
         var model = Instantiate(Resources.Load("Gun/" + gunName)) as GameObject;
         if (model != null)
         {
-            neww.DefaultGun.SetActive(false);
+            playerModel.DefaultGun.SetActive(false);
 
-            model.transform.parent = neww.PlayerGunHand.transform;
+            model.transform.parent = playerModel.PlayerGunHand.transform;
             model.transform.localPosition = Vector3.zero;
             model.transform.localRotation = Quaternion.identity;
             model.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -530,12 +530,12 @@ public class ShopInit : MonoBehaviour
 
             model.name = gunName;
 
-            if (gunType == 1 && neww.PlayerGunLeftHand != null)
+            if (gunType == 1 && playerModel.PlayerGunLeftHand != null)
             {
                 var leftmodel = Instantiate(Resources.Load("Gun/" + gunName + "_left")) as GameObject;
                 if (leftmodel != null)
                 {
-                    leftmodel.transform.parent = neww.PlayerGunLeftHand.transform;
+                    leftmodel.transform.parent = playerModel.PlayerGunLeftHand.transform;
                     leftmodel.transform.localPosition = Vector3.zero;
                     leftmodel.transform.localRotation = Quaternion.identity;
                     leftmodel.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -554,24 +554,24 @@ public class ShopInit : MonoBehaviour
 
         for (int i = 0; i < PlayerManager.Weapons.Length; i++)
         {
-            var neww = PlayerManager.Weapons[i];
+            var playerModel = PlayerManager.Weapons[i];
 
-            neww.transform.localPosition = new Vector3(neww.transform.localPosition.x, neww.transform.localPosition.y, -1520f);
-            neww.WeaponShow(false);
-            for (int j = 0; j < neww.PlayerHand.transform.childCount; j++)
+            playerModel.transform.localPosition = new Vector3(playerModel.transform.localPosition.x, playerModel.transform.localPosition.y, -1520f);
+            playerModel.WeaponShow(false);
+            for (int j = 0; j < playerModel.PlayerHand.transform.childCount; j++)
             {
-                neww.PlayerHand.transform.GetChild(j).gameObject.SetActive(false);
+                playerModel.PlayerHand.transform.GetChild(j).gameObject.SetActive(false);
             }
 
-            if (neww.PlayerLeftHand != null)
+            if (playerModel.PlayerLeftHand != null)
             {
-                for (int j = 0; j < neww.PlayerLeftHand.transform.childCount; j++)
+                for (int j = 0; j < playerModel.PlayerLeftHand.transform.childCount; j++)
                 {
-                    neww.PlayerLeftHand.transform.GetChild(j).gameObject.SetActive(false);
+                    playerModel.PlayerLeftHand.transform.GetChild(j).gameObject.SetActive(false);
                 }
             }
-            neww.Player.animation.Stop();
-            neww.gameObject.SetActive(false);
+            playerModel.Player.animation.Stop();
+            playerModel.gameObject.SetActive(false);
         }
     }
 
@@ -585,11 +585,11 @@ public class ShopInit : MonoBehaviour
         return wname == "GUN_1";
     }
 
-    public void SetWeaponInHand(string w, string n, int t)
+    public void SetWeaponInHand(string weaponId, string weaponName, int weaponType)
     {
-        ShopData.Instance.SetWeaponInHand(w);
+        ShopData.Instance.SetWeaponInHand(weaponId);
 
-        ReSetPlayerModel(t, n);
+        ReSetPlayerModel(weaponType, weaponName);
     }
 
     public void SetGunInHand(string gunid, string gunName, int gunType)
@@ -625,44 +625,44 @@ public class ShopInit : MonoBehaviour
 
         ShopData.Instance.UpPower(pw);
 
-        PlayerInfo pi = GameObject.Find("PlayerInfo").GetComponent<PlayerInfo>();
+        PlayerInfo playerInfo = GameObject.Find("PlayerInfo").GetComponent<PlayerInfo>();
 
         switch (pw)
         {
             case "4":
-                GameObject sca = GameObject.Find("PlusHP");
-                if (!sca)
+                GameObject plusObject = GameObject.Find("PlusHP");
+                if (!plusObject)
                 {
-                    sca = Instantiate(UpBoost, new Vector3(-416, -119, 0), Quaternion.identity) as GameObject;
-                    sca.name = "PlusHP";
+                    plusObject = Instantiate(UpBoost, new Vector3(-416, -119, 0), Quaternion.identity) as GameObject;
+                    plusObject.name = "PlusHP";
                 }
 
-                AutoHp boost = sca.GetComponent<AutoHp>();
+                AutoHp boost = plusObject.GetComponent<AutoHp>();
                 boost.Max += 50;
-                boost.Bar = pi.Hp;
+                boost.Bar = playerInfo.Hp;
                 break;
             case "6":
-                sca = GameObject.Find("PlusSP");
-                if (!sca)
+                plusObject = GameObject.Find("PlusSP");
+                if (!plusObject)
                 {
-                    sca = Instantiate(UpBoost, new Vector3(-416, -119, 0), Quaternion.identity) as GameObject;
-                    sca.name = "PlusSP";
+                    plusObject = Instantiate(UpBoost, new Vector3(-416, -119, 0), Quaternion.identity) as GameObject;
+                    plusObject.name = "PlusSP";
                 }
 
-                boost = sca.GetComponent<AutoHp>();
+                boost = plusObject.GetComponent<AutoHp>();
                 boost.Max += 20;
-                boost.Bar = pi.Sp;
+                boost.Bar = playerInfo.Sp;
                 break;
             case "5":
-                sca = GameObject.Find("PlusDP");
-                if (!sca)
+                plusObject = GameObject.Find("PlusDP");
+                if (!plusObject)
                 {
-                    sca = Instantiate(UpBoost, new Vector3(-416, -119, 0), Quaternion.identity) as GameObject;
-                    sca.name = "PlusDP";
+                    plusObject = Instantiate(UpBoost, new Vector3(-416, -119, 0), Quaternion.identity) as GameObject;
+                    plusObject.name = "PlusDP";
                 }
-                boost = sca.GetComponent<AutoHp>();
+                boost = plusObject.GetComponent<AutoHp>();
                 boost.Max += 50;
-                boost.Bar = pi.Damage;
+                boost.Bar = playerInfo.Damage;
                 break;
         }
     }

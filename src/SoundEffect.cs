@@ -61,13 +61,13 @@ public class SoundEffect : MonoBehaviour
 	/// </summary>
 	public void PlaySound (string Name)
 	{
-		AudioClip stoneHitGround = null;
+		AudioClip clip = null;
 		switch (Name) {
 		case "shootprepare":
-			stoneHitGround = audioClipShootPrepare;
+			clip = audioClipShootPrepare;
 			break;
 		case "shoot":
-			stoneHitGround = audioClipShoot;
+			clip = audioClipShoot;
 			break;
 		case "playerVoice":
 			// Random.Range on ints gives 0..99, so values 0..20 pass and the voice plays on about
@@ -76,125 +76,125 @@ public class SoundEffect : MonoBehaviour
 			if (rand1 <= 20) {
 				// Random.Range(0, 3) picks index 0, 1 or 2, so playerVoice needs at least three
 				// clips.
-				stoneHitGround = playerVoice [Random.Range (0, 3)];
+				clip = playerVoice [Random.Range (0, 3)];
 			}
 		
 			break;
 		case "playerfinalVoice":
-			stoneHitGround = playerVoice [Random.Range (0, 3)];
+			clip = playerVoice [Random.Range (0, 3)];
 			break;
 		case "birth":
-			stoneHitGround = birth;
+			clip = birth;
 			break;
 		case "bark":
-			stoneHitGround = laugh;
+			clip = laugh;
 			break;
 		case "relive":
-			stoneHitGround = relive;
+			clip = relive;
 			break;
 		case "upgrade":
-			stoneHitGround = upgrade;
+			clip = upgrade;
 			break;
 		case "laugh":
-			stoneHitGround = laugh;
+			clip = laugh;
 			break;
 		case "knock_back":
-			stoneHitGround = knock_back;
+			clip = knock_back;
 			break;
 		case "run":
-			stoneHitGround = run;
+			clip = run;
 			break;
 		case "xiangzi":
-			stoneHitGround=xiangzi;
+			clip=xiangzi;
 			break;
 		case "dandan":
-			stoneHitGround=dandan;
+			clip=dandan;
 			break;
 		case "die":
-			stoneHitGround = die;
+			clip = die;
 			break;
 		case "attack":
-			stoneHitGround = attack;
+			clip = attack;
 			break;
 		case "attack1":
-			stoneHitGround = audioClip1;
+			clip = audioClip1;
 			break;
 		case "attack2":
-			stoneHitGround = audioClip2;
+			clip = audioClip2;
 			break;
 		case "attack3":
-			stoneHitGround = audioClip3;
+			clip = audioClip3;
 			break;
 		case "attack4":
-			stoneHitGround = audioClip4;
+			clip = audioClip4;
 			break;
 		case "attack5":
-			stoneHitGround = audioClip5;
+			clip = audioClip5;
 			break;
 		case "attack6":
-			stoneHitGround = audioClip6;
+			clip = audioClip6;
 			break;
 		case "skill1_01":
-			stoneHitGround = audioClipSkill1_01;
+			clip = audioClipSkill1_01;
 			break;
 		case "skill1_02":
-			stoneHitGround = audioClipSkill1_02;
+			clip = audioClipSkill1_02;
 			break;
 		case "skill1_03":
-			stoneHitGround = audioClipSkill1_03;
+			clip = audioClipSkill1_03;
 			break;
 		case "skill1_04":
-			stoneHitGround = audioClipSkill1_04;
+			clip = audioClipSkill1_04;
 			break;
 		case "skill2":
-			stoneHitGround = audioClipSkill2;
+			clip = audioClipSkill2;
 			break;
 		case "skill2_01":
-			stoneHitGround = audioClipSkill2;
+			clip = audioClipSkill2;
 			break;
 		case "skill2_02":
-			stoneHitGround = audioClipSkill2_02;
+			clip = audioClipSkill2_02;
 			break;
 		case "hitground":
-			stoneHitGround = audioClipSkill2;
+			clip = audioClipSkill2;
 			break;
 		case "skill3":
-			stoneHitGround = audioClipSkill3;
+			clip = audioClipSkill3;
 			break;
 		case "skill3_01":
-			stoneHitGround = audioClipSkill3;
+			clip = audioClipSkill3;
 			break;
 		case "skill3_02":
-			stoneHitGround = audioClipSkill3_02;
+			clip = audioClipSkill3_02;
 			break;
 		case "skill4":
-			stoneHitGround = audioClipSkill4;
+			clip = audioClipSkill4;
 			break;
 		case "skill4_01":
-			stoneHitGround = audioClipSkill4;
+			clip = audioClipSkill4;
 			break;
 		case "skill5":
-			stoneHitGround = audioClipSkill5;
+			clip = audioClipSkill5;
 			break;
 		case "skill5_01":
-			stoneHitGround = audioClipSkill5;
+			clip = audioClipSkill5;
 			break;
 		}	
-		if (stoneHitGround != null && SceneManager.Instance()._enableSFX) {
+		if (clip != null && SceneManager.Instance()._enableSFX) {
 			// Besides this one-shot at the camera, the clip also goes through a SoundManager
 			// channel, whose source StopSFX can later find.
-			AudioSource.PlayClipAtPoint (stoneHitGround, Camera.main.transform.position);
+			AudioSource.PlayClipAtPoint (clip, Camera.main.transform.position);
 			//给燕子回翔添加新的声音类型，使得声音播放形成轮回
-			if (stoneHitGround == audioClipSkill1_03) {
+			if (clip == audioClipSkill1_03) {
 
 				// The name "xunhuan" is the one SoundManager.PlaySoundEffect compares against when
 				// deciding whether to stop looping channels. The clip keeps this name for all
 				// later uses.
-				stoneHitGround.name = "xunhuan";
-				SoundManager.Instance.PlaySoundEffect (stoneHitGround, true);
+				clip.name = "xunhuan";
+				SoundManager.Instance.PlaySoundEffect (clip, true);
 			} else {
 				
-				SoundManager.Instance.PlaySoundEffect (stoneHitGround);
+				SoundManager.Instance.PlaySoundEffect (clip);
 			}
 				
 		}
