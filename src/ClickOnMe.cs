@@ -810,7 +810,7 @@ public class ClickOnMe : MonoBehaviour
                 }
                 if (itemtype == ShopItem.Weapons || itemtype == ShopItem.Guns)
                 {
-                    theEvent.LblMaxCount.Text = itemtype == ShopItem.Weapons ? 1.ToString() : 1.ToString();
+                    theEvent.LblMaxCount.Text = "1";
                     theEvent.unlockLevel = StringToInt(UnlockGateList[count]);
                     if (theEvent.unlockLevel > ShopInit.Instance.MaxGate)
                     {
@@ -917,7 +917,7 @@ public class ClickOnMe : MonoBehaviour
 
                 if (theEvent.LblCount != null)
                 {
-                    if (theEvent.LblCount.gameObject.activeSelf && theEvent.LblCount.text.Replace("Own:", string.Empty).Replace("Own:", string.Empty) == "0")
+                    if (theEvent.LblCount.gameObject.activeSelf && theEvent.LblCount.text.Replace("Own:", string.Empty) == "0")
                     {
                         theEvent.LblCount.gameObject.SetActive(false);
                     }

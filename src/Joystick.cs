@@ -4,15 +4,15 @@ public class Joystick : MonoBehaviour
 {
 	private bool _isActiceMove = false;
 	public float joyStickRadius = 3f;
-	private UnityEngine.Vector2 _position = UnityEngine.Vector2.zero;
-	private UnityEngine.Vector2 _guiCenter = Vector2.zero;
+	private Vector2 _position = Vector2.zero;
+	private Vector2 _guiCenter = Vector2.zero;
 	private Transform _transform;
-	private UnityEngine.Camera _uiCamera;
+	private Camera _uiCamera;
 	private int _fingerId = -1;
-	private UnityEngine.Vector2 _centerBallPos = UnityEngine.Vector2.zero;
+	private Vector2 _centerBallPos = Vector2.zero;
 	private UIButton sprite;
 	private UIButton spritechild;
-	private UnityEngine.Transform centerBallTrans;
+	private Transform centerBallTrans;
 	private bool _isCenterBallMoving = false;
 	private string xString;
 	private string yString;
@@ -24,9 +24,9 @@ public class Joystick : MonoBehaviour
 	
 	public void Awake()
 	{
-		this._transform = base.transform;
+		this._transform = transform;
         this._uiCamera = UIManager.mainCamera;
-		this.sprite = base.GetComponent<UIButton>();
+		this.sprite = GetComponent<UIButton>();
 		this.spritechild = transform.FindChild("leftin").GetComponent<UIButton>();
 		centerBallTrans = spritechild.transform;
 		this.IsActiveMove = false;
@@ -74,19 +74,19 @@ public class Joystick : MonoBehaviour
         if (tc == 0)
         {
 			this.IsActiveMove = false;
-			this._position = UnityEngine.Vector2.zero;
+			this._position = Vector2.zero;
 		}
         for(int i=0; i<tc; i++)
         {
-			UnityEngine.Touch touch = Input.GetTouch(i);
+			Touch touch = Input.GetTouch(i);
 			if (_isActiceMove){
 				if(touch.fingerId == _fingerId)
 				{
-					if (touch.phase == UnityEngine.TouchPhase.Ended || touch.phase == UnityEngine.TouchPhase.Canceled)
+					if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
 					{
 						this.IsActiveMove = false;
-						this._position = UnityEngine.Vector2.zero;
-						this._centerBallPos = UnityEngine.Vector2.zero;
+						this._position = Vector2.zero;
+						this._centerBallPos = Vector2.zero;
 						this._isCenterBallMoving = false;
 					}
 					else
@@ -108,7 +108,7 @@ public class Joystick : MonoBehaviour
 				this._guiCenter.x = touch.position.x;
 				this._guiCenter.y = touch.position.y;
 				validCenter();
-				this._position = UnityEngine.Vector2.zero;
+				this._position = Vector2.zero;
 				// Only one touch can claim the pad per frame. Later touches in this frame are
 				// skipped.
 				break;
@@ -123,7 +123,7 @@ public class Joystick : MonoBehaviour
 			if(_isActiceMove)
 			{
 				// Depth 100 is the distance from the UI camera used to place the pad.
-				this._transform.position = this._uiCamera.ScreenToWorldPoint(new UnityEngine.Vector3(_guiCenter.x, _guiCenter.y, 100));
+				this._transform.position = this._uiCamera.ScreenToWorldPoint(new Vector3(_guiCenter.x, _guiCenter.y, 100));
 			}
 			if(_isCenterBallMoving)
 			{
@@ -131,7 +131,7 @@ public class Joystick : MonoBehaviour
 				if(curP.magnitude <= joyStickRadius)
 				{
 					centerBallTrans.position = this._uiCamera.ScreenToWorldPoint(
-						new UnityEngine.Vector3(this._centerBallPos.x, this._centerBallPos.y, 100));
+						new Vector3(this._centerBallPos.x, this._centerBallPos.y, 100));
 				}
 				else
 				{
@@ -139,7 +139,7 @@ public class Joystick : MonoBehaviour
 					// radius 3 gives (1.8,2.4).
 					curP.Normalize();
 					centerBallTrans.position = this._uiCamera.ScreenToWorldPoint(
-						new UnityEngine.Vector3((curP *joyStickRadius + this._guiCenter).x, (curP *joyStickRadius + this._guiCenter).y,100));
+						new Vector3((curP *joyStickRadius + this._guiCenter).x, (curP *joyStickRadius + this._guiCenter).y,100));
 				}
 			}
 		}

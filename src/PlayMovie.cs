@@ -50,11 +50,8 @@ public class PlayMovie : MonoBehaviour
 		string str = Application.persistentDataPath + "/" + fname;
 		
 		if (!File.Exists (str)) {
-			string fname1 = fname;
-			string debug = string.Empty;
 			byte[] result = null;
-			string assetPath = Application.streamingAssetsPath + "/" + fname1;
-			debug += "asset path is: " + assetPath;
+			string assetPath = Application.streamingAssetsPath + "/" + fname;
 			WWW www = new WWW (assetPath);
 			yield return StartCoroutine (Download (www));
 			result = www.bytes;

@@ -640,7 +640,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
                     Destroy(Shield);  // 护盾消失处理.
                     HitPoint += ShieldBlood;
                 }
-                GameObject shieldHit = Instantiate(_hurtShield, new Vector3(-50, 36, 70), Quaternion.identity) as GameObject;
+                Instantiate(_hurtShield, new Vector3(-50, 36, 70), Quaternion.identity);
             }
             else
             {
@@ -3083,11 +3083,11 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
         exp.GetComponent<SpriteText>().Text = "+" + money.ToString();
         if (money < 100)
         {
-            GameObject g = Instantiate(Coin, new Vector3(-20, 98, 200), Quaternion.identity) as GameObject;
+            Instantiate(Coin, new Vector3(-20, 98, 200), Quaternion.identity);
         }
         else
         {
-            GameObject g = Instantiate(Coin, new Vector3(-10, 98, 200), Quaternion.identity) as GameObject;
+            Instantiate(Coin, new Vector3(-10, 98, 200), Quaternion.identity);
         }
     }
     
@@ -3194,7 +3194,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
                         Destroy(Shield);  // 护盾消失处理.
                         HitPoint += ShieldBlood;
                     }
-                    GameObject shieldHit = Instantiate(_hurtShield, new Vector3(-50, 36, 70), Quaternion.identity) as GameObject;
+                    Instantiate(_hurtShield, new Vector3(-50, 36, 70), Quaternion.identity);
                 }
                 else
                 {

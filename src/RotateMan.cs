@@ -18,7 +18,7 @@ public class RotateMan : MonoBehaviour
 	void Update ()
 	{
 		// Rotation is switched off while the object sits below z -530.
-		if (((transform.position.z < -530.0f)))
+		if (transform.position.z < -530.0f)
 		{
 			return;
 		}

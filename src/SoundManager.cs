@@ -116,14 +116,14 @@ public class SoundManager : MonoBehaviour
 	public void PlayBGM (string clipName, float fadeTime)
 	{
 		// While BGM is disabled, play and stop requests are dropped rather than queued.
-		if ((_enableBGM)) {
+		if (_enableBGM) {
 			StartCoroutine (PlayBGMWithFade (clipName, fadeTime));
 		}
 	}
 
 	public void StopBGM (float fadeTime)
 	{
-		if ((_enableBGM)) {
+		if (_enableBGM) {
 			StartCoroutine (StopBGMWithFade (fadeTime));
 		}
 	}
