@@ -353,7 +353,7 @@ public class ClickOnMe : MonoBehaviour
     public void GoShop()
     {
         GoPanel("Tab2");
-        PlayerPrefs.SetInt("SelectedTab", 0);
+        PlayerPrefs.SetInt("SelectedTab", (int)ShopItem.Weapons);
         SetItemList(ShopItem.Weapons);
     }
 
@@ -565,7 +565,7 @@ public class ClickOnMe : MonoBehaviour
 
     public void Weapons()
     {
-        PlayerPrefs.SetInt("SelectedTab", 0);
+        PlayerPrefs.SetInt("SelectedTab", (int)ShopItem.Weapons);
         SetItemList(ShopItem.Weapons);
     }
 
@@ -577,7 +577,7 @@ public class ClickOnMe : MonoBehaviour
         {
             FirstGun.gameObject.SetActive(true);
         }
-        PlayerPrefs.SetInt("SelectedTab", 1);
+        PlayerPrefs.SetInt("SelectedTab", (int)ShopItem.Guns);
         SetItemList(ShopItem.Guns);
     }
     public void PowerUps()
@@ -587,7 +587,7 @@ public class ClickOnMe : MonoBehaviour
         {
             FirstPowerUp.gameObject.SetActive(true);
         }
-        PlayerPrefs.SetInt("SelectedTab", 3);
+        PlayerPrefs.SetInt("SelectedTab", (int)ShopItem.PowerUps);
         SetItemList(ShopItem.PowerUps);
     }
     public void Crystal()
@@ -597,13 +597,13 @@ public class ClickOnMe : MonoBehaviour
         {
             FirstAccessory.gameObject.SetActive(true);
         }
-        PlayerPrefs.SetInt("SelectedTab", 2);
+        PlayerPrefs.SetInt("SelectedTab", (int)ShopItem.Accessory);
         SetItemList(ShopItem.Accessory);
     }
     public void Bank()
     {
         HideFirst();
-        PlayerPrefs.SetInt("SelectedTab", 4);
+        PlayerPrefs.SetInt("SelectedTab", (int)ShopItem.Bank);
         SetItemList(ShopItem.Bank);
     }
 
@@ -614,7 +614,7 @@ public class ClickOnMe : MonoBehaviour
             ShopData.Instance.AddOncePowerBar(1);
             LblPowerBar.Text = ShopData.Instance.GetPowerBarNum().ToString();
 
-            LoadedCart[3] = 0;
+            LoadedCart[(int)ShopItem.PowerUps] = 0;
         }
     }
 
@@ -624,7 +624,7 @@ public class ClickOnMe : MonoBehaviour
         {
             ShopData.Instance.AddOnceEnergyBar(1);
             LblEnergyBar.Text = ShopData.Instance.GetEnergyBarNum().ToString();
-            LoadedCart[3] = 0;
+            LoadedCart[(int)ShopItem.PowerUps] = 0;
         }
     }
 
@@ -634,7 +634,7 @@ public class ClickOnMe : MonoBehaviour
         {
             ShopData.Instance.AddOnceHealthBar(1);
             LblHealthBar.Text = ShopData.Instance.GetHealthBarNum().ToString();
-            LoadedCart[3] = 0;
+            LoadedCart[(int)ShopItem.PowerUps] = 0;
         }
     }
 
@@ -972,13 +972,13 @@ public class ClickOnMe : MonoBehaviour
                 GameObject btnInstantiate;
                 switch (powerUp.PowerupType) 
                 {
-                    case 0:
+                    case (int)PowerupCategory.CONSUMABLE:
                         btnInstantiate = (GameObject)Instantiate(BuyConsumableItemPrefab, new Vector3(0, y, 0), Quaternion.identity);
                         break;
-                    case 1:
+                    case (int)PowerupCategory.BOOST:
                         btnInstantiate = (GameObject)Instantiate(BuyOnceConsumableItemPrefab, new Vector3(0, y, 0), Quaternion.identity);
                         break;
-                    case 2:
+                    case (int)PowerupCategory.SUIT:
                         btnInstantiate = (GameObject)Instantiate(BuyItemPrefab, new Vector3(0, y, 0), Quaternion.identity);
                         break;
                     default:
@@ -1167,7 +1167,7 @@ public class ClickOnMe : MonoBehaviour
                 BuyItemEvent theEvent = btnInstantiate.GetComponent<BuyItemEvent>();
                 switch (itemdata.AccessoryType)
                 {
-                    case 1:
+                    case (int)AccessoryType.Slot:
                         theEvent.btnBuy.methodToInvoke = "ClickConsumeBUY";
                         break;
                 }
@@ -1181,7 +1181,7 @@ public class ClickOnMe : MonoBehaviour
                 theEvent.ItemDes.Text = itemdata.Description;
 
                 // set button
-                if (itemdata.AccessoryType == 0)
+                if (itemdata.AccessoryType == (int)AccessoryType.Crystal)
                 {
                     CrystalData _crystalData = crystalList.Where<CrystalData>(c => c.CrystalID == itemdata.ID).FirstOrDefault();
                     if (_crystalData != null)
@@ -1205,7 +1205,7 @@ public class ClickOnMe : MonoBehaviour
                         }
                     }
                 }
-                else if (itemdata.AccessoryType == 2)
+                else if (itemdata.AccessoryType == (int)AccessoryType.Skin)
                 {
                     if (skinOnIdx == itemdata.ID)
                     {

@@ -3755,9 +3755,9 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
     {
         weaponType = ShopData.Instance.GetWeaponTypeInHand(out weaponInHandName);
         gunType = ShopData.Instance.GetGunTypeInHand(out gunInHandName);
-        // A non-default gun of type 1 replaces the built-in gun node with left and right prefabs
+        // A non-default handgun replaces the built-in gun node with left and right prefabs
         // named name_left and name. GunSwitch then toggles the hand nodes instead of _gunNode.
-        if (gunType == 1)
+        if (gunType == (int)GunType.Handgun)
         {
             if (!ShopInit.IsDefaultGun(gunInHandName))//specify non-default weapons
             {
@@ -3786,7 +3786,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
 
         switch (weaponType)
         {
-            case 1:
+            case (int)WeaponType.Sword:
                     if (_weaponNode != null)
                     {
                         _weaponNode.gameObject.SetActive(false);
@@ -3798,7 +3798,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
                 sword.transform.localRotation = Quaternion.identity;
                 _weaponNode = sword.transform;
                 break;
-            case 2:
+            case (int)WeaponType.Blade:
                     if (_weaponNode != null)
                     {
                         _weaponNode.gameObject.SetActive(false);
@@ -3810,7 +3810,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
                 longBlade.transform.localRotation = Quaternion.identity;
                 _weaponNode = longBlade.transform;
                 break;
-            case 3:
+            case (int)WeaponType.Glove:
                     if (_weaponNode != null)
                     {
                         _weaponNode.gameObject.SetActive(false);

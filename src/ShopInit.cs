@@ -405,7 +405,7 @@ public class ShopInit : MonoBehaviour
             {
                 hand.gameObject.SetActive(true);
 
-                if (gunType == 1 && playerModel.PlayerGunLeftHand != null)
+                if (gunType == (int)GunType.Handgun && playerModel.PlayerGunLeftHand != null)
                 {
                     playerModel.PlayerGunLeftHand.transform.FindChild(gunName).gameObject.SetActive(true);
                 }
@@ -462,7 +462,7 @@ public class ShopInit : MonoBehaviour
         {
             hand.gameObject.SetActive(true);
 
-            if (weaponType == 3 && playerModel.PlayerLeftHand != null)
+            if (weaponType == (int)WeaponType.Glove && playerModel.PlayerLeftHand != null)
             {
                 playerModel.PlayerLeftHand.transform.FindChild(weaponName).gameObject.SetActive(true);
             }
@@ -530,7 +530,7 @@ public class ShopInit : MonoBehaviour
 
             model.name = gunName;
 
-            if (gunType == 1 && playerModel.PlayerGunLeftHand != null)
+            if (gunType == (int)GunType.Handgun && playerModel.PlayerGunLeftHand != null)
             {
                 var leftmodel = Instantiate(Resources.Load("Gun/" + gunName + "_left")) as GameObject;
                 if (leftmodel != null)
@@ -700,10 +700,10 @@ public class ShopInit : MonoBehaviour
         {
             switch (PlayerPrefs.GetInt("SelectedTab"))
             {
-                case 0:
+                case (int)ShopItem.Weapons:
                     ShowWeaponInHand();
                     break;
-                case 1:
+                case (int)ShopItem.Guns:
                     ShowGunInHand();
                     break;
                 default:
@@ -720,17 +720,17 @@ public class ShopInit : MonoBehaviour
         {
             switch (PlayerPrefs.GetInt("SelectedTab"))
             {
-                case 0:
+                case (int)ShopItem.Weapons:
                     TryItem.Switch(0);
                     ShopInit.Instance.SoundWeapnOn.Play();
                     ReSetPlayerModel((int)TryItem.btnBuy.data, TryItem.IndexName);
                     break;
-                case 1:
+                case (int)ShopItem.Guns:
                     TryItem.Switch(0);
                     ShopInit.Instance.SoundGunOn.Play();
                     ReSetPlayerGunModel((int)TryItem.btnBuy.data, TryItem.IndexName);
                     break;
-                case 3:
+                case (int)ShopItem.PowerUps:
                     if (int.Parse(TryItem.name) > 12)
                     {
                         TryItem.Switch(0);
