@@ -1276,7 +1276,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
             // states release these locks through Revive.
             case LState.STATE_DIE:
                 SHOOTING = false;
-                _canShoot = false; // mended: a held gun button sent the dead player back to STATE_SHOOT
+                _canShoot = false; // so a held gun button does not take the dead player back to STATE_SHOOT
                 ResetGunSpeed();
                 ControlManager.Instance().isInCharge = false;
                 if (skill1_1PEffect)
@@ -1299,7 +1299,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
             // There is no charge cleanup here; Update runs no charge monitor for the double style.
             case LState.STATE_DIE_D:
                 SHOOTING = false;
-                _canShoot = false; // mended: a held gun button sent the dead player back to STATE_SHOOT
+                _canShoot = false; // so a held gun button does not take the dead player back to STATE_SHOOT
                 ResetGunSpeed();
                 animationController.SetAni(state, action);
                 _canMove = false;
@@ -1312,7 +1312,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
                 break;
             case LState.STATE_DIE_L:
                 SHOOTING = false;
-                _canShoot = false; // mended: a held gun button sent the dead player back to STATE_SHOOT
+                _canShoot = false; // so a held gun button does not take the dead player back to STATE_SHOOT
                 ResetGunSpeed();
                 ControlManager.Instance().isInCharge = false;
                 if (skill1_1PEffect)
@@ -1815,8 +1815,8 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
         //如果装备了回血水晶
         if (hasRecoveryHealthcrystal && _hitPoint > 0)
         {
-            // Mended: both blocks counted down timePoint, so with both crystals one never ticked;
-            // energy now has energyTimePoint. Health regeneration pauses at 0 HP; energy does not.
+            // Health counts down timePoint and energy energyTimePoint, so with both crystals both
+            // tick. Health regeneration pauses at 0 HP; energy does not.
             timePoint -= Time.deltaTime;
             if (timePoint < 0)
             {
@@ -3055,7 +3055,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver
     public void StopAttack( string param )
     {
         _isInAttacking = false;
-        _weapon.Damage = PlayerDamage; // mended: a skill's damage (0 for an unlearned chain step) stayed on the blade for the combo
+        _weapon.Damage = PlayerDamage; // the combo strikes with the player's damage again, not the last skill's
         _weapon.WeaponLayer = 12;
         if (_weapon2)
         {

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 17 to 27 (the battle) through the example's battle scene, and the rules they rest on.</summary>
+/// <summary>The battle through the example's battle scene, and the rules it rests on.</summary>
 public class BattleTests
 {
 	/// <summary>The last value printed for a field by `inspect path`.</summary>

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 3 to 16: the shop scene as the example builds it, driven by the host's commands.</summary>
+/// <summary>The shop scene as the example builds it, driven by the host's commands.</summary>
 public class ShopTests
 {
 	const string Weapon = "WeaponList/BtnContainer/";
