@@ -937,7 +937,6 @@ public class ClickOnMe : MonoBehaviour
 
         float y = 107;
         int count = 0;
-        int SlotCount = ShopData.Instance.GetAccessorySlotCount();
 
         int skinIdx= ShopInit.Instance.GetSkinOnBody();
 
@@ -1027,15 +1026,15 @@ public class ClickOnMe : MonoBehaviour
                 }
                 else if (powerUp.PowerupType == (int)PowerupCategory.BOOST)
                 {
-                    BoostData b = (from m in boosts where m.ID == powerUp.ID select m).FirstOrDefault();
+                    BoostData boost = (from m in boosts where m.ID == powerUp.ID select m).FirstOrDefault();
                     if (PlayerPrefs.GetString("hasused" + btnInstantiate.name) == "no")
                     {
                         theEvent.SetBtnText("BTN_USE");
                         theEvent.own.gameObject.SetActive(true);
                     }
-                    if (b != null )
+                    if (boost != null )
                     {
-                        if (b.BuyCount >= (powerUp.BuyLimit - 1))
+                        if (boost.BuyCount >= (powerUp.BuyLimit - 1))
                         {
                             theEvent.SetBtnText("BTN_SOLD_OUT");
                         }
@@ -1183,12 +1182,12 @@ public class ClickOnMe : MonoBehaviour
                 // set button
                 if (itemdata.AccessoryType == (int)AccessoryType.Crystal)
                 {
-                    CrystalData _crystalData = crystalList.Where<CrystalData>(c => c.CrystalID == itemdata.ID).FirstOrDefault();
-                    if (_crystalData != null)
+                    CrystalData crystalData = crystalList.Where(c => c.CrystalID == itemdata.ID).FirstOrDefault();
+                    if (crystalData != null)
                     {
                         //Equipped
                         theEvent.ImgNew.gameObject.SetActive(false);
-                        if (_crystalData.Equipped == 1)
+                        if (crystalData.Equipped == 1)
                         {
                             theEvent.ImgNew.gameObject.SetActive(false);
                             theEvent.btnBuy.gameObject.SetActive(false);
@@ -1196,7 +1195,7 @@ public class ClickOnMe : MonoBehaviour
                             theEvent.own.gameObject.SetActive(false);
                         }
                         //Equip
-                        else if (_crystalData.Equipped == 0)
+                        else if (crystalData.Equipped == 0)
                         {
                             theEvent.eq.gameObject.SetActive(false);
                             theEvent.own.gameObject.SetActive(true);
